@@ -440,7 +440,7 @@ public class CollectionViewPopup : UIBase
     /// </summary>
     private bool CheckSubGradeSeveranceDouble()
     {
-        if (Singleton<GameManager>.instance.myPlayerInfo.subGrade == eSubGrade.Grade_None)
+        if (Singleton<GameManager>.instance.myPlayerInfo.subGrade == eSubGrade.None)
             return false;
 
         bool isDouble = false;

@@ -99,7 +99,7 @@ public class EventStoryPopup : UIBase
         // case the event's random questioner's grade is used.
         m_gradeName = Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", Singleton<GameManager>.instance.myPlayerInfo.grade));
 
-        if (data.rankType == (int)eRankType.Employees)
+        if (data.rankType == (int)eRankType.LowRank)
         {
             m_gradeName = Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.randomQuestioner));
         }
@@ -288,14 +288,14 @@ public class EventStoryPopup : UIBase
             Singleton<GameManager>.instance.myPlayerInfo.ResetNegativeAnswerCount();
 
             // The counter is reset before the end check, so a failed check starts counting afresh.
-            bool check = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.NegativeAnswer, (int)eGameEndDesc.NegativeAnswerPoor);
+            bool check = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.NegativeAnswer, (int)eGameEndType.NegativeAnswer);
             if (check == true)
             {
                 // With no end callback set, the game-end path falls through to the ordinary cancel
                 // callback.
                 if (m_gameEndCallback != null)
                 {
-                    m_gameEndCallback(eGameEndType.NegativeAnswer, (int)eGameEndDesc.NegativeAnswerPoor);
+                    m_gameEndCallback(eGameEndType.NegativeAnswer, (int)eGameEndType.NegativeAnswer);
 
                     Close();
                     return;

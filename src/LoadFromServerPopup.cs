@@ -32,7 +32,7 @@ public class LoadFromServerPopup : UIBase
             Debug.LogWarning("LoadFromServerPopup:: Init - saveData is null.");
             return;
         }
-        string decryptJson = EncryptString.Decrypt(m_saveData, "");
+        string decryptJson = EncryptString.Decrypt(m_saveData, GameManager.SAVE_PASSWORD);
         JSONNode saveNode = JSON.Parse(decryptJson);
         JSONNode playNode = saveNode["player"];
 

@@ -272,7 +272,7 @@ public class PlayerInfo
             System.Collections.Generic.Dictionary<int, float> keys = subGradeData.rewardList;
             foreach (int key in keys.Keys)
             {
-                if ((eSubGradeRewardType)key == eSubGradeRewardType.BonusSeverancePay)
+                if ((eSubGradeRewardType)key == eSubGradeRewardType.SeverancePayDouble)
                 {
                     result += value;
                 }
@@ -412,7 +412,7 @@ public class PlayerInfo
         int addPercent = Singleton<GameManager>.instance.etcData.addPromotionPercentAtClassType;
         eCharacterClassType myCharacterType = Singleton<GameManager>.instance.GetCharacterClassType();
 
-        for (int i = 1; i < (int)eCharacterClassType.Max; i++)
+        for (int i = 1; i < (int)eCharacterClassType.Count; i++)
         {
             if (myCharacterType == (eCharacterClassType)i)
             {

@@ -36,7 +36,7 @@ public class PopupManager : Singleton<PopupManager>
 			return null;
 		}
 
-		GameObject obj = Instantiate(rawObj) as GameObject;
+		GameObject obj = Object.Instantiate(rawObj) as GameObject;
 		if (obj == null)
 		{
 			Debug.LogWarning("PopupManager:: Show - obj is null. path: " + path);

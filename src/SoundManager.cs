@@ -38,11 +38,11 @@ public class SoundManager : MonoBehaviour {
 
 	void Start()
 	{
-		for (int i = 0; i < (int)eEffectSoundType.MAX; i++)
+		for (int i = 0; i < (int)eEffectSoundType.Count; i++)
 		{
-			// The MAX check never fires inside this loop; NONE is skipped, so clip for enum value
+			// The Count check never fires inside this loop; None is skipped, so clip for enum value
 			// n sits at index n - 1.
-			if (i == (int)eEffectSoundType.NONE || i == (int)eEffectSoundType.MAX)
+			if (i == (int)eEffectSoundType.None || i == (int)eEffectSoundType.Count)
 				continue;
 
 			eEffectSoundType type = (eEffectSoundType)i;
@@ -54,7 +54,7 @@ public class SoundManager : MonoBehaviour {
     void SettingBGM()
     {
         // One looping source per scene, indexed by the scene enum value.
-        m_bgm = new AudioSource[(int)eSceneType.MAX];
+        m_bgm = new AudioSource[(int)eSceneType.Count];
 
         for (int i = 0; i < m_bgm.Length; i++)
         {

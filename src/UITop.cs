@@ -98,7 +98,7 @@ public class UITop : MonoBehaviour
         //----------------------------------------
 
         // Level Language
-        if (Singleton<LocalizeManager>.instance.currLanguage == eSystemLanguage.Korean)
+        if (Singleton<LocalizeManager>.instance.currLanguage == LocalizeManager.eLanguageType.Korean)
         {
             // From level 20 on, the last digit picks a suffix: 21 gives "st Co.", 22 "nd Co.", 23
             // "rd Co.", and 20 or 24 the localized text. This label is set only here, not in
@@ -300,7 +300,7 @@ public class UITop : MonoBehaviour
         if (isComplete == false)
         {
             TutorialPopup popup = Singleton<PopupManager>.instance.Show<TutorialPopup>(false);
-            popup.Init(eTutorialType.FirstSetting);
+            popup.Init((int)eTutorialType.FirstSetting);
 
             popup.SetCloseCallback(() =>
             {

@@ -285,8 +285,8 @@ public class XMLManager : Singleton<XMLManager>
         	string wTouchWorkAbility = node.SelectSingleNode("touchworkability").InnerText;
         	string wTouchHpConsume = node.SelectSingleNode("touchhpconsume").InnerText;
 
-            // The promotion and answer-count fields are parsed in this order, but the constructor
-            // receives them in a different order, as noted at the constructor call.
+            // The promotion and answer-count fields are parsed in this order, and the constructor
+            // receives them in the same order.
             string wIncreasedPromotionPercent = node.SelectSingleNode("increasedpromotionpercent").InnerText;
             string wPromotionFailCount = node.SelectSingleNode("promotionfailcount").InnerText;
             string wPositiveAnswerCount = node.SelectSingleNode("positiveanswercount").InnerText;
@@ -318,12 +318,12 @@ public class XMLManager : Singleton<XMLManager>
             int iNegativeAnswerCount = int.Parse(wNegativeAnswerCount);
 			int iTotalNegativeAnswerCount = int.Parse(wTotalNegativeAnswerCount);
 
-            // Positive and negative answer counts are passed before their totals (positive,
-            // negative, total positive, total negative), which is not the order in which they are
-            // read above. Keep this sequence matched to the InitPlayerData constructor.
+            // Each answer count is passed before its total (positive, total positive, negative,
+            // total negative), the order in which they are read above. Keep this sequence matched
+            // to the InitPlayerData constructor.
             InitPlayerData initPlayerData = new InitPlayerData(iLevel, iGrade, iMoney, iExperience, iHp, fHpChargingTime, iHpChargeQuantity, iWorkSpeed, iWorkAbility,
-                                                               iNumOfPossibleAdventure, iTouchWorkAbility, iTouchHpConsume, fIncreasedPromotionPercent, iPromotionFailCount, iPositiveAnswerCount, iNegativeAnswerCount,
-			                                                   iTotalPositiveAnswerCount, iTotalNegativeAnswerCount);
+                                                               iNumOfPossibleAdventure, iTouchWorkAbility, iTouchHpConsume, fIncreasedPromotionPercent, iPromotionFailCount, iPositiveAnswerCount, iTotalPositiveAnswerCount,
+			                                                   iNegativeAnswerCount, iTotalNegativeAnswerCount);
 
             // Each row is passed to the setter with no key.
             Singleton<GameManager>.instance.SetInitPlayerData(initPlayerData);
