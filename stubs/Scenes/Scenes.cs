@@ -84,6 +84,8 @@ namespace StandIn
             { "EventStoryPopup.buttonOkAlertLabel", "btnOkAlert" },
             { "EventStoryPopup.m_btnCancelAlertTP", "=btnCancelAlert" }, { "EventStoryPopup.buttonCancelAlertLabel", "btnCancelAlert" },
             { "FeverTimePopup.m_tp", "=m_img" },
+            { "UITop.levelLabel", "otherCompany" }, { "UITop.levelTextLabel", "otherCompany" },
+            { "UITop.myCompanyLabel", "myCompany" }, { "UITop.myCompanyShadowLabel", "myCompany" },
             { "EmployerCharacter.m_sprite", "=" }, { "EmployerCharacter.m_ch", "=" },
             { "Desk.deskBtn", "=" }, { "Desk.deskBoxCollider", "=" },
             { "TutorialViewItem.btnOpenLabel", "btnOpen" }, { "UpgradeViewItem.buyLabel", "btnBuy" },
