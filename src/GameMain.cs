@@ -73,6 +73,8 @@ public class GameMain : MonoBehaviour
 		if (gm.isGamePause || gm.isGameEnd)
 			return;
 
+		// experience from anywhere (work, part-time job, adventure, event story) starts the promotion
+		CheckPromotion();
 		CheckSubGrade();
 
 		// Work reaches the player's desk from the grade above while the grade's quota allows it
@@ -379,6 +381,13 @@ public class GameMain : MonoBehaviour
 
 	private void OnClickEventStory(int eventStoryIndex, string imgPath)
 	{
+		// under another popup the event waits on the character
+		if (gm.isGamePause || gm.isGameEnd)
+		{
+			myCharacter.ChangeEventStroyState(eventStoryIndex);
+			return;
+		}
+
 		gm.SetGamePause();
 
 		m_eventStoryPopup = Singleton<PopupManager>.instance.Show<EventStoryPopup>();

@@ -68,6 +68,8 @@ public class RankingPopup : UIBase
             {
                 case eState.Login:
                     PluginManager.instance.DisConnect();
+                    m_currState = eState.Logout;
+                    btnLogOutLabel.text = LocalizeManager.instance.Get("Login");
                     break;
                 case eState.Logout:
                     m_currState = eState.Login;
@@ -85,6 +87,8 @@ public class RankingPopup : UIBase
                     break;
                 case eState.Logout:
                     PluginManager.instance.Connect();
+                    m_currState = PluginManager.instance.CheckConnection() ? eState.Login : eState.Logout;
+                    btnLogOutLabel.text = LocalizeManager.instance.Get(PluginManager.instance.CheckConnection() ? "Logout" : "Login");
                     break;
             }
         }

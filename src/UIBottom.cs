@@ -199,6 +199,7 @@ public class UIBottom : MonoBehaviour
 
         gameManager.partTimeJobChargeTime = DateTime.Now.AddMinutes(PART_TIME_JOB_CHARGE_MINUTES);
         gameManager.isCheckPartTimeJobTime = true;
+        gameManager.SaveGameData();
 
         SoundManager.instance.PlayEffect(eEffectSoundType.Coin1);
         if (m_uiTopRefreshAction != null)

@@ -365,6 +365,7 @@ public class UITop : MonoBehaviour
                     m_gameEndCallback(eGameEndType.VolunteeredRetirement, (int)eGameEndType.VolunteeredRetirement);
                 }
             });
+        popup.SetCloseCallback(() => { if (!Singleton<GameManager>.instance.isGameEnd) Singleton<GameManager>.instance.SetGameResume(); });
     }
 
     public void OnClickRanking()

@@ -74,7 +74,6 @@ public class UpgradeViewPopup : UIBase
         SoundManager.instance.PlayEffect(eEffectSoundType.Coin2);
 
         Refresh();
-        Singleton<GameManager>.instance.SaveGameData();
     }
 
     /// <summary>
@@ -222,9 +221,13 @@ public class UpgradeViewPopup : UIBase
         }
     }
 
+    /// <summary>
+    /// After a purchase or an adventure: the rows, the HUD, and the save.
+    /// </summary>
     void Refresh()
     {
         RefreshItems();
+        Singleton<GameManager>.instance.SaveGameData();
 
         if (m_refreshAction != null)
         {
