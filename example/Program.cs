@@ -2,10 +2,11 @@
 //   wait S                 let S seconds of game time pass, frame by frame
 //   tap Type.Method [N]    tap the N-th (default 1) active object whose component Type has the handler Method
 //   show                   print the screen as text (labels and sprites; popups last)
-//   quit                   stop (as does the end of input)
+//   quit                   stop (as does the end of input); the game's OnApplicationQuit runs, as Unity calls it
 using System;
 using System.Globalization;
 using StandIn;
+using UnityEngine;
 
 static class Program
 {
@@ -23,6 +24,7 @@ static class Program
             {
                 case "quit":
                 case "exit":
+                    EngineLoop.Quit();
                     return;
                 case "wait":
                     float s;
@@ -51,5 +53,6 @@ static class Program
                     break;
             }
         }
+        EngineLoop.Quit();
     }
 }

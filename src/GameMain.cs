@@ -234,6 +234,8 @@ public class GameMain : MonoBehaviour
 
 			myCharacter.MoveMyPosition(myInfo.grade);
 			myCharacter.RefreshCharSprite();
+			// RefreshCharSprite hides the event icon: a pending event story stays on it
+			myCharacter.eventSprite.gameObject.SetActive(gm.isEventStory);
 			m_workTime = GetNextWorkTime();
 		}
 		else
@@ -330,6 +332,7 @@ public class GameMain : MonoBehaviour
 			gm.AddMySubGrade((eSubGrade)data.index);
 			myInfo.ResetPromotionPercent();
 			myCharacter.RefreshCharSprite();
+			myCharacter.eventSprite.gameObject.SetActive(gm.isEventStory);
 			uiTop.Refresh();
 			return;
 		}
@@ -624,7 +627,8 @@ public class GameMain : MonoBehaviour
 
 	private void SaveGame()
 	{
-		if (myInfo == null)
+		// a career's end makes its own saves: the desks still hold the ended career's work
+		if (gm.isGameEnd)
 			return;
 
 		for (int i = 0; i < deskList.Count; ++i)

@@ -105,7 +105,6 @@ public class GameManager : Singleton<GameManager>
     public bool getMarried { get { return m_getMarried; } }
     public bool haveHouse { get { return m_haveHouse; } }
     public int goodIconCount { get { return m_goodIconCount; } }
-    public bool companySecretSpillEvent { get { return m_companySecretSpillEvent; } }
     public System.DateTime adventureChargeTime { get { return m_adventureChargeTime; } set { m_adventureChargeTime = value; } }
     public bool isCheckAdventureTime { get { return m_isCheckAdventureTime; } set { m_isCheckAdventureTime = value; } }
     public System.DateTime partTimeJobChargeTime { get { return m_partTimeJobChargeTime; } set { m_partTimeJobChargeTime = value; } }

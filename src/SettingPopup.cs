@@ -84,7 +84,7 @@ public class SettingPopup : UIBase
 
         if (!Singleton<GameManager>.instance.CheckNetwork())
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("Networks"), Singleton<LocalizeManager>.instance.Get("NetworkConnectionIsUnstable"));
+            ShowMessage("Networks", "NetworkConnectionIsUnstable");
             return;
         }
 
@@ -108,18 +108,18 @@ public class SettingPopup : UIBase
         return Singleton<PopupManager>.instance.Show<T>(true);
     }
 
-    void ShowMessage(string title, string desc)
+    void ShowMessage(string titleKey, string descKey)
     {
         Singleton<PopupManager>.instance.AddHistoryPopup(this.gameObject);
         CommonPopup popup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-        popup.Init(title, desc);
+        popup.Init(Singleton<LocalizeManager>.instance.Get(titleKey), Singleton<LocalizeManager>.instance.Get(descKey));
     }
 
     void OnLoadFromCloud(string saveData)
     {
         if (string.IsNullOrEmpty(saveData))
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("LoadFromServer"), Singleton<LocalizeManager>.instance.Get("LoadFromServerFailDesc"));
+            ShowMessage("LoadFromServer", "LoadFromServerFailDesc");
             return;
         }
 

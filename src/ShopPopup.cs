@@ -97,7 +97,7 @@ public class ShopPopup : UIBase
 
         if (!Singleton<GameManager>.instance.CheckNetwork())
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("Networks"), Singleton<LocalizeManager>.instance.Get("NetworkConnectionIsUnstable"));
+            ShowMessage("Networks", "NetworkConnectionIsUnstable");
             return;
         }
 
@@ -114,7 +114,7 @@ public class ShopPopup : UIBase
         // Not paid: nothing changes.
         if (!isPaid)
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("PurchaseFail"), Singleton<LocalizeManager>.instance.Get("PurchaseFailDesc"));
+            ShowMessage("PurchaseFail", "PurchaseFailDesc");
             return;
         }
 
@@ -132,6 +132,7 @@ public class ShopPopup : UIBase
                 break;
             case eShopType.AdventureCharge:
                 myPlayerInfo.ResetNumOfPossibleAdventure();
+                Singleton<GameManager>.instance.isCheckAdventureTime = false;   // none is missing: no recharge countdown
                 break;
         }
 
@@ -149,10 +150,10 @@ public class ShopPopup : UIBase
         }
     }
 
-    void ShowMessage(string title, string desc)
+    void ShowMessage(string titleKey, string descKey)
     {
         Singleton<PopupManager>.instance.AddHistoryPopup(this.gameObject);
         CommonPopup popup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-        popup.Init(title, desc);
+        popup.Init(Singleton<LocalizeManager>.instance.Get(titleKey), Singleton<LocalizeManager>.instance.Get(descKey));
     }
 }

@@ -183,7 +183,11 @@ public class SoundManager : MonoBehaviour {
         if (isSuccess)
             yield break;
 
+        float volume = m_bgm[(int)sceneType].volume;
         yield return new WaitForSeconds(repeatTime);
+        // A PlayBGM meanwhile (its scene loaded again) set the volume back up: the fade is over.
+        if (m_bgm[(int)sceneType].volume > volume)
+            yield break;
         // Each step starts a fresh coroutine with no initial pause, waiting repeatTime between
         // steps.
         StartCoroutine(VolumeDownBGM(sceneType, 0.0f, repeatTime));

@@ -8,17 +8,10 @@ using System;
 /// </summary>
 public class UIBottom : MonoBehaviour
 {
-    public delegate void GameEndCallback(eGameEndType _type, int _index);
-
     // Waits of the bottom menu. The popups count them down as minutes and seconds, so each stays
     // under an hour; the tables hold no value for them.
     public const int ADVENTURE_CHARGE_MINUTES = 30;
     public const int PART_TIME_JOB_CHARGE_MINUTES = 10;
-
-    // UIButton
-    public UIButton btnUpgrade;
-    public UIButton btnPartTimeJob;
-    public UIButton btnCollection;
 
     // UISprite
     public UISprite collectionNewMark;
@@ -29,7 +22,7 @@ public class UIBottom : MonoBehaviour
     public UILabel collectionLabel;
 
     private System.Action m_uiTopRefreshAction;
-    private GameEndCallback m_gameEndCallback;
+    private Action<eGameEndType, int> m_gameEndCallback;
 
     // The upgrade view that runs an adventure is opened by UpgradePopup, which passes on only the
     // HUD refresh, so an adventure's career end reaches GameMain through the scene's UIBottom.
@@ -60,14 +53,15 @@ public class UIBottom : MonoBehaviour
         GameManager gameManager = Singleton<GameManager>.instance;
         DateTime now = DateTime.Now;
 
-        // One spent adventure comes back per wait; the wait starts again while any is missing.
+        // One spent adventure comes back per wait; the next wait runs on from this one's end while
+        // any is missing, so time away from the game counts.
         if (gameManager.isCheckAdventureTime && now >= gameManager.adventureChargeTime)
         {
             PlayerInfo myPlayerInfo = gameManager.myPlayerInfo;
             myPlayerInfo.AddNumOfPossibleAdventure(1);
             if (myPlayerInfo.numOfPossibleAdventure < gameManager.initPlayerData.numOfPossibleAdventure)
             {
-                gameManager.adventureChargeTime = now.AddMinutes(ADVENTURE_CHARGE_MINUTES);
+                gameManager.adventureChargeTime = gameManager.adventureChargeTime.AddMinutes(ADVENTURE_CHARGE_MINUTES);
             }
             else
             {
@@ -100,7 +94,7 @@ public class UIBottom : MonoBehaviour
     /// <summary>
     /// Called with an end CheckGameEnd has already decided, as UITop's callback is.
     /// </summary>
-    public void SetGameEndCallback(GameEndCallback callback)
+    public void SetGameEndCallback(Action<eGameEndType, int> callback)
     {
         m_gameEndCallback = callback;
     }
@@ -114,13 +108,13 @@ public class UIBottom : MonoBehaviour
     }
 
     /// <summary>
-    /// The first use shows the tutorial, and the feature opens when it closes.
+    /// The first use shows the feature's tutorial, and the action runs when it closes.
     /// </summary>
-    void ShowWithTutorial(eTutorialType type, System.Action showAction)
+    public static void ShowWithTutorial(eTutorialType type, System.Action action)
     {
         if (Singleton<GameManager>.instance.GetTutorialCheck(type))
         {
-            showAction();
+            action();
             return;
         }
 
@@ -129,38 +123,34 @@ public class UIBottom : MonoBehaviour
         popup.SetCloseCallback(() =>
         {
             Singleton<GameManager>.instance.SetTutorialCheck(type, true);
-            showAction();
+            action();
         });
     }
 
-    void ShowUpgradePopup()
+    /// <summary>
+    /// Ignored during fever time, like the top menu. The game pauses until the popup closes, and the
+    /// first use shows the tutorial before it.
+    /// </summary>
+    void OnClickMenu<T>(eTutorialType type, Action<T> initAction) where T : UIBase
     {
-        UpgradePopup popup = Singleton<PopupManager>.instance.Show<UpgradePopup>(true);
-        popup.SetUITopRefreshCallback(m_uiTopRefreshAction);
-        popup.SetCloseCallback(() =>
+        GameManager gameManager = Singleton<GameManager>.instance;
+        if (gameManager.isFeverTime)
         {
-            Singleton<GameManager>.instance.SetGameResume();
-        });
-    }
+            return;
+        }
 
-    void ShowPartTimeJobPopup()
-    {
-        PartTimeJobPopup popup = Singleton<PopupManager>.instance.Show<PartTimeJobPopup>(true);
-        popup.Init(() => OnPartTimeJobOk(popup));
-        popup.SetCloseCallback(() =>
-        {
-            Singleton<GameManager>.instance.SetGameResume();
-        });
-    }
+        SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
+        gameManager.SetGamePause();
 
-    void ShowCollectionPopup()
-    {
-        CollectionPopup popup = Singleton<PopupManager>.instance.Show<CollectionPopup>(true);
-        popup.SetUIBottomRefreshCallback(Refresh);
-        popup.SetCloseCallback(() =>
+        ShowWithTutorial(type, () =>
         {
-            Refresh();
-            Singleton<GameManager>.instance.SetGameResume();
+            T popup = Singleton<PopupManager>.instance.Show<T>(true);
+            initAction(popup);
+            popup.SetCloseCallback(() =>
+            {
+                Refresh();
+                gameManager.SetGameResume();
+            });
         });
     }
 
@@ -217,38 +207,16 @@ public class UIBottom : MonoBehaviour
     //=========================================================
     public void OnClickUpgrade()
     {
-        // Ignored during fever time, like the top menu.
-        if (Singleton<GameManager>.instance.isFeverTime)
-        {
-            return;
-        }
-
-        SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
-        Singleton<GameManager>.instance.SetGamePause();
-        ShowWithTutorial(eTutorialType.FirstClickUpgrade, ShowUpgradePopup);
+        OnClickMenu<UpgradePopup>(eTutorialType.FirstClickUpgrade, popup => popup.SetUITopRefreshCallback(m_uiTopRefreshAction));
     }
 
     public void OnClickPartTimeJob()
     {
-        if (Singleton<GameManager>.instance.isFeverTime)
-        {
-            return;
-        }
-
-        SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
-        Singleton<GameManager>.instance.SetGamePause();
-        ShowWithTutorial(eTutorialType.FirstClickPartTimeJob, ShowPartTimeJobPopup);
+        OnClickMenu<PartTimeJobPopup>(eTutorialType.FirstClickPartTimeJob, popup => popup.Init(() => OnPartTimeJobOk(popup)));
     }
 
     public void OnClickCollection()
     {
-        if (Singleton<GameManager>.instance.isFeverTime)
-        {
-            return;
-        }
-
-        SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
-        Singleton<GameManager>.instance.SetGamePause();
-        ShowWithTutorial(eTutorialType.FirstClickCollection, ShowCollectionPopup);
+        OnClickMenu<CollectionPopup>(eTutorialType.FirstClickCollection, popup => popup.SetUIBottomRefreshCallback(Refresh));
     }
 }

@@ -20,6 +20,7 @@ public class UpgradeViewPopup : UIBase
     const int ADVENTURE_SUCCESS_PERCENT = 50;
 
     eUpgradeButtonType m_type;
+    string m_titleKey;
     System.Action m_refreshAction;
     List<UpgradeViewItem> m_itemList = new List<UpgradeViewItem>();
 
@@ -36,8 +37,8 @@ public class UpgradeViewPopup : UIBase
         m_type = type;
         m_refreshAction = refreshAction;
 
-        string titleKey = (type == eUpgradeButtonType.Health) ? "UpgradeHP" : "Upgrade" + type.ToString();
-        titleLabel.text = Singleton<LocalizeManager>.instance.Get(titleKey);
+        m_titleKey = (type == eUpgradeButtonType.Health) ? "UpgradeHP" : "Upgrade" + type.ToString();
+        titleLabel.text = Singleton<LocalizeManager>.instance.Get(m_titleKey);
 
         AddItems();
         RefreshItems();
@@ -62,15 +63,15 @@ public class UpgradeViewPopup : UIBase
         }
 
         PlayerInfo myPlayerInfo = Singleton<GameManager>.instance.myPlayerInfo;
-        int price = GetPrice(index);
+        int price = GetStep(index, false);
         if (myPlayerInfo.money < price)
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("LackOfMoneyAlert"), Singleton<LocalizeManager>.instance.Get("LackOfMoneyDesc"));
+            ShowMessage("LackOfMoneyAlert", "LackOfMoneyDesc");
             return;
         }
 
         myPlayerInfo.MinusMoney(price);
-        ApplyUpgrade(index);
+        GetStep(index, true);
         SoundManager.instance.PlayEffect(eEffectSoundType.Coin2);
 
         Refresh();
@@ -83,26 +84,13 @@ public class UpgradeViewPopup : UIBase
     {
         // Kept in history so the popups opened from here come back to this list, not UpgradePopup.
         Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
-
-        if (Singleton<GameManager>.instance.GetTutorialCheck(eTutorialType.FirstClickAdventure))
-        {
-            ShowAdventureConfirm(index);
-            return;
-        }
-
-        TutorialPopup popup = Singleton<PopupManager>.instance.Show<TutorialPopup>(false);
-        popup.Init((int)eTutorialType.FirstClickAdventure);
-        popup.SetCloseCallback(() =>
-        {
-            Singleton<GameManager>.instance.SetTutorialCheck(eTutorialType.FirstClickAdventure, true);
-            ShowAdventureConfirm(index);
-        });
+        UIBottom.ShowWithTutorial(eTutorialType.FirstClickAdventure, () => ShowAdventureConfirm(index));
     }
 
     void ShowAdventureConfirm(int index)
     {
         AdventureConfirmPopup popup = Singleton<PopupManager>.instance.Show<AdventureConfirmPopup>(true);
-        popup.Init(GetTitle(index), () => StartAdventure(index, popup));
+        popup.Init(m_itemList[index - 1].titleLabel.text, () => StartAdventure(index, popup));
     }
 
     /// <summary>
@@ -120,13 +108,13 @@ public class UpgradeViewPopup : UIBase
 
         if (myPlayerInfo.numOfPossibleAdventure <= 0)
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("NoAdventureCount"), Singleton<LocalizeManager>.instance.Get("NoAdventureCountDesc"));
+            ShowMessage("NoAdventureCount", "NoAdventureCountDesc");
             return;
         }
 
         if (myPlayerInfo.money < data.requireMoney)
         {
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("LackOfMoneyAlert"), Singleton<LocalizeManager>.instance.Get("LackOfMoneyDesc"));
+            ShowMessage("LackOfMoneyAlert", "LackOfMoneyDesc");
             return;
         }
 
@@ -142,15 +130,15 @@ public class UpgradeViewPopup : UIBase
 
         if (Random.Range(0, 100) < ADVENTURE_SUCCESS_PERCENT)
         {
-            ApplyOkRewards(data.successRewardList);
+            ApplyRewards(data.successRewardList, true);
             myPlayerInfo.AddTotalAdventureSuccessCount(1);
             myPlayerInfo.AddUpgradeAdventureCount(1);
             Refresh();
-            ShowMessage(Singleton<LocalizeManager>.instance.Get("AdventureSuccess"), Singleton<LocalizeManager>.instance.Get("AdventureSuccessDesc"));
+            ShowMessage("AdventureSuccess", "AdventureSuccessDesc");
             return;
         }
 
-        ApplyCancelRewards(data.failRewardList);
+        ApplyRewards(data.failRewardList, false);
         myPlayerInfo.AddTotalAdventureFailCount(1);
         Refresh();
 
@@ -163,7 +151,7 @@ public class UpgradeViewPopup : UIBase
             return;
         }
 
-        ShowMessage(Singleton<LocalizeManager>.instance.Get("AdventureFail"), Singleton<LocalizeManager>.instance.Get("AdventureFailDesc"));
+        ShowMessage("AdventureFail", "AdventureFailDesc");
     }
 
     //-----------------------------------------------------------------------------
@@ -175,7 +163,8 @@ public class UpgradeViewPopup : UIBase
 
         for (int index = 1; ; index++)
         {
-            int price = GetPrice(index);
+            string title;
+            int price = GetStep(index, false, out title);
             if (price < 0)
             {
                 break;
@@ -190,7 +179,7 @@ public class UpgradeViewPopup : UIBase
 
             item.transform.parent = grid.transform;
             item.transform.localScale = new Vector3(1f, 1f, 1f);
-            item.Init(index, backImgRandomNum, m_type, GetTitle(index), price.ToString(), OnClickItem);
+            item.Init(index, backImgRandomNum, m_type, title, price.ToString(), OnClickItem);
 
             m_itemList.Add(item);
         }
@@ -217,7 +206,7 @@ public class UpgradeViewPopup : UIBase
 
             item.SetComplete(false);
             bool isNext = (index == boughtCount + 1);
-            item.SetEnable(isNext && (m_type == eUpgradeButtonType.Adventure || myPlayerInfo.money >= GetPrice(index)));
+            item.SetEnable(isNext && (m_type == eUpgradeButtonType.Adventure || myPlayerInfo.money >= GetStep(index, false)));
         }
     }
 
@@ -235,12 +224,12 @@ public class UpgradeViewPopup : UIBase
         }
     }
 
-    void ShowMessage(string title, string desc)
+    void ShowMessage(string titleKey, string descKey)
     {
         Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
 
         CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(false);
-        commonPopup.Init(title, desc);
+        commonPopup.Init(Singleton<LocalizeManager>.instance.Get(titleKey), Singleton<LocalizeManager>.instance.Get(descKey));
     }
 
     int GetBoughtCount()
@@ -262,198 +251,125 @@ public class UpgradeViewPopup : UIBase
         return 0;
     }
 
+    int GetStep(int index, bool isBuy)
+    {
+        string title;
+        return GetStep(index, isBuy, out title);
+    }
+
     /// <summary>
-    /// The row's price (an adventure's requireMoney), or -1 when the table has no such row.
+    /// The row's price (an adventure's requireMoney), or -1 when the table has no such row, and its
+    /// title: an upgrade step is titled by its row's type (e.g. UpgradeWorkType01), a format that
+    /// receives the row's values in constructor order; an adventure by AdventureTitleNN. isBuy adds
+    /// the count and the step's values, as PlayerInfo's ResetUpgrade*DataValues derive them from the
+    /// counts.
     /// </summary>
-    int GetPrice(int index)
+    int GetStep(int index, bool isBuy, out string title)
     {
         GameManager gameManager = Singleton<GameManager>.instance;
+        PlayerInfo myPlayerInfo = gameManager.myPlayerInfo;
+        string key = m_titleKey + "Type{0:00}";
+        title = string.Empty;
         switch (m_type)
         {
             case eUpgradeButtonType.Adventure:
             {
                 AdventureData data = gameManager.GetAdventureData(index);
-                return (data == null) ? -1 : data.requireMoney;
+                if (data == null)
+                    return -1;
+                title = Singleton<LocalizeManager>.instance.Get(string.Format("AdventureTitle{0:00}", index));
+                return data.requireMoney;
             }
             case eUpgradeButtonType.Work:
             {
                 UpgradeWorkData data = gameManager.GetUpgradeWorkData(index);
-                return (data == null) ? -1 : data.price;
+                if (data == null)
+                    return -1;
+                title = Format(key, data.type, data.upgradeWorkAbility, data.upgradeTouchWorkAbility, data.reducedHelpMaxTime);
+                if (isBuy)
+                {
+                    myPlayerInfo.AddUpgradeWorkCount(1);
+                    myPlayerInfo.AddWorkAbility(data.upgradeWorkAbility);
+                    myPlayerInfo.AddTouchWorkAbility(data.upgradeTouchWorkAbility);
+                    myPlayerInfo.AddMinusHelpMaxTime(data.reducedHelpMaxTime);
+                }
+                return data.price;
             }
             case eUpgradeButtonType.Talking:
             {
                 UpgradeTalkingData data = gameManager.GetUpgradeTalkingData(index);
-                return (data == null) ? -1 : data.price;
+                if (data == null)
+                    return -1;
+                title = Format(key, data.type, data.upgradePromotionPercent, data.upgradeAddMoney, data.upgradeAddExp, data.upgradeLowRankWorkAbility);
+                if (isBuy)
+                {
+                    myPlayerInfo.AddUpgradeTalkingCount(1);
+                    myPlayerInfo.AddPromotionPercent(data.upgradePromotionPercent);
+                    myPlayerInfo.AddUpgradeAddMoney(data.upgradeAddMoney);
+                    myPlayerInfo.AddUpgradeAddExp(data.upgradeAddExp);
+                    myPlayerInfo.AddUpgradeLowRankWorkAbility(data.upgradeLowRankWorkAbility);
+                }
+                return data.price;
             }
             case eUpgradeButtonType.Health:
             {
                 UpgradeHPData data = gameManager.GetUpgradeHPData(index);
-                return (data == null) ? -1 : data.price;
+                if (data == null)
+                    return -1;
+                title = Format(key, data.type, data.upgradeHP, data.upgradeHPChargeQuantity);
+                if (isBuy)
+                {
+                    myPlayerInfo.AddUpgradeHPCount(1);
+                    myPlayerInfo.AddMaxHP(data.upgradeHP);
+                    myPlayerInfo.AddHPChargeQuantity(data.upgradeHPChargeQuantity);
+                }
+                return data.price;
             }
             case eUpgradeButtonType.LeaderShip:
             {
                 UpgradeLeaderShipData data = gameManager.GetUpgradeLeaderShipData(index);
-                return (data == null) ? -1 : data.price;
+                if (data == null)
+                    return -1;
+                title = Format(key, data.type, data.upgradeLeaderShipHP, data.upgradeLeaderShipMoney, data.upgradeLeaderShipExp);
+                if (isBuy)
+                {
+                    myPlayerInfo.AddLeaderShipCount(1);
+                    myPlayerInfo.AddMaxHP(data.upgradeLeaderShipHP);
+                    myPlayerInfo.AddUpgradeLowRankAddMoney(data.upgradeLeaderShipMoney);
+                    myPlayerInfo.AddUpgradeLowRankAddExp(data.upgradeLeaderShipExp);
+                }
+                return data.price;
             }
         }
         return -1;
     }
 
-    /// <summary>
-    /// An upgrade step is titled by its row's type (e.g. UpgradeWorkType01), a format that receives
-    /// the row's values in constructor order; an adventure by AdventureTitleNN.
-    /// </summary>
-    string GetTitle(int index)
+    static string Format(string key, int type, params object[] values)
     {
-        GameManager gameManager = Singleton<GameManager>.instance;
-        LocalizeManager localizeManager = Singleton<LocalizeManager>.instance;
-        switch (m_type)
-        {
-            case eUpgradeButtonType.Adventure:
-                return localizeManager.Get(string.Format("AdventureTitle{0:00}", index));
-            case eUpgradeButtonType.Work:
-            {
-                UpgradeWorkData data = gameManager.GetUpgradeWorkData(index);
-                return string.Format(localizeManager.Get(string.Format("UpgradeWorkType{0:00}", data.type)),
-                    data.upgradeWorkAbility, data.upgradeTouchWorkAbility, data.reducedHelpMaxTime);
-            }
-            case eUpgradeButtonType.Talking:
-            {
-                UpgradeTalkingData data = gameManager.GetUpgradeTalkingData(index);
-                return string.Format(localizeManager.Get(string.Format("UpgradeTalkingType{0:00}", data.type)),
-                    data.upgradePromotionPercent, data.upgradeAddMoney, data.upgradeAddExp, data.upgradeLowRankWorkAbility);
-            }
-            case eUpgradeButtonType.Health:
-            {
-                UpgradeHPData data = gameManager.GetUpgradeHPData(index);
-                return string.Format(localizeManager.Get(string.Format("UpgradeHPType{0:00}", data.type)),
-                    data.upgradeHP, data.upgradeHPChargeQuantity);
-            }
-            case eUpgradeButtonType.LeaderShip:
-            {
-                UpgradeLeaderShipData data = gameManager.GetUpgradeLeaderShipData(index);
-                return string.Format(localizeManager.Get(string.Format("UpgradeLeaderShipType{0:00}", data.type)),
-                    data.upgradeLeaderShipHP, data.upgradeLeaderShipMoney, data.upgradeLeaderShipExp);
-            }
-        }
-        return string.Empty;
+        return string.Format(Singleton<LocalizeManager>.instance.Get(string.Format(key, type)), values);
     }
 
     /// <summary>
-    /// Adds the count and the step's values, as PlayerInfo's ResetUpgrade*DataValues derive them
-    /// from the counts.
+    /// Success rewards are keyed by eOkRewardType, failure rewards by eCancelRewardType, whose
+    /// members name the same effects alike; the ones an adventure can give are applied. The career
+    /// end is CheckGameEnd's roll, so a GameEnd reward adds nothing.
     /// </summary>
-    void ApplyUpgrade(int index)
-    {
-        GameManager gameManager = Singleton<GameManager>.instance;
-        PlayerInfo myPlayerInfo = gameManager.myPlayerInfo;
-        switch (m_type)
-        {
-            case eUpgradeButtonType.Work:
-            {
-                UpgradeWorkData data = gameManager.GetUpgradeWorkData(index);
-                myPlayerInfo.AddUpgradeWorkCount(1);
-                myPlayerInfo.AddWorkAbility(data.upgradeWorkAbility);
-                myPlayerInfo.AddTouchWorkAbility(data.upgradeTouchWorkAbility);
-                myPlayerInfo.AddMinusHelpMaxTime(data.reducedHelpMaxTime);
-            }
-            break;
-            case eUpgradeButtonType.Talking:
-            {
-                UpgradeTalkingData data = gameManager.GetUpgradeTalkingData(index);
-                myPlayerInfo.AddUpgradeTalkingCount(1);
-                myPlayerInfo.AddPromotionPercent(data.upgradePromotionPercent);
-                myPlayerInfo.AddUpgradeAddMoney(data.upgradeAddMoney);
-                myPlayerInfo.AddUpgradeAddExp(data.upgradeAddExp);
-                myPlayerInfo.AddUpgradeLowRankWorkAbility(data.upgradeLowRankWorkAbility);
-            }
-            break;
-            case eUpgradeButtonType.Health:
-            {
-                UpgradeHPData data = gameManager.GetUpgradeHPData(index);
-                myPlayerInfo.AddUpgradeHPCount(1);
-                myPlayerInfo.AddMaxHP(data.upgradeHP);
-                myPlayerInfo.AddHPChargeQuantity(data.upgradeHPChargeQuantity);
-            }
-            break;
-            case eUpgradeButtonType.LeaderShip:
-            {
-                UpgradeLeaderShipData data = gameManager.GetUpgradeLeaderShipData(index);
-                myPlayerInfo.AddLeaderShipCount(1);
-                myPlayerInfo.AddMaxHP(data.upgradeLeaderShipHP);
-                myPlayerInfo.AddUpgradeLowRankAddMoney(data.upgradeLeaderShipMoney);
-                myPlayerInfo.AddUpgradeLowRankAddExp(data.upgradeLeaderShipExp);
-            }
-            break;
-        }
-    }
-
-    /// <summary>
-    /// Success rewards are keyed by eOkRewardType; the ones an adventure can give are applied.
-    /// </summary>
-    void ApplyOkRewards(Dictionary<int, float> rewardList)
+    void ApplyRewards(Dictionary<int, float> rewardList, bool isSuccess)
     {
         PlayerInfo myPlayerInfo = Singleton<GameManager>.instance.myPlayerInfo;
-        foreach (int key in rewardList.Keys)
+        foreach (KeyValuePair<int, float> reward in rewardList)
         {
-            float value = rewardList[key];
-            switch ((eOkRewardType)key)
+            int value = (int)reward.Value;
+            switch (isSuccess ? ((eOkRewardType)reward.Key).ToString() : ((eCancelRewardType)reward.Key).ToString())
             {
-                case eOkRewardType.PromotionPercentUp:
-                    myPlayerInfo.AddPromotionPercent(value);
-                    break;
-                case eOkRewardType.PromotionPercentDown:
-                    myPlayerInfo.MinusPromotionPercent(value);
-                    break;
-                case eOkRewardType.PlusMoney:
-                    AddMoney((int)value);
-                    break;
-                case eOkRewardType.MinusMoney:
-                    myPlayerInfo.MinusMoney((int)value);
-                    break;
-                case eOkRewardType.PlusHP:
-                    myPlayerInfo.AddHP((int)value);
-                    break;
-                case eOkRewardType.MinusHP:
-                    myPlayerInfo.MinusHP((int)value);
-                    break;
-                case eOkRewardType.ExpUp:
-                    myPlayerInfo.AddExp((int)value);
-                    break;
-            }
-        }
-    }
-
-    /// <summary>
-    /// Failure rewards are keyed by eCancelRewardType; the career end is CheckGameEnd's roll, so
-    /// GameEnd here adds nothing.
-    /// </summary>
-    void ApplyCancelRewards(Dictionary<int, float> rewardList)
-    {
-        PlayerInfo myPlayerInfo = Singleton<GameManager>.instance.myPlayerInfo;
-        foreach (int key in rewardList.Keys)
-        {
-            float value = rewardList[key];
-            switch ((eCancelRewardType)key)
-            {
-                case eCancelRewardType.PromotionPercentDown:
-                    myPlayerInfo.MinusPromotionPercent(value);
-                    break;
-                case eCancelRewardType.PromotionPercentUp:
-                    myPlayerInfo.AddPromotionPercent(value);
-                    break;
-                case eCancelRewardType.PromotionPercentZero:
-                    myPlayerInfo.SetPromotionPercent(0f);
-                    break;
-                case eCancelRewardType.PlusMoney:
-                    AddMoney((int)value);
-                    break;
-                case eCancelRewardType.MinusMoney:
-                    myPlayerInfo.MinusMoney((int)value);
-                    break;
-                case eCancelRewardType.MinusHP:
-                    myPlayerInfo.MinusHP((int)value);
-                    break;
+                case "PromotionPercentUp":      myPlayerInfo.AddPromotionPercent(reward.Value); break;
+                case "PromotionPercentDown":    myPlayerInfo.MinusPromotionPercent(reward.Value); break;
+                case "PromotionPercentZero":    myPlayerInfo.SetPromotionPercent(0f); break;
+                case "PlusMoney":               AddMoney(value); break;
+                case "MinusMoney":              myPlayerInfo.MinusMoney(value); break;
+                case "PlusHP":                  myPlayerInfo.AddHP(value); break;
+                case "MinusHP":                 myPlayerInfo.MinusHP(value); break;
+                case "ExpUp":                   myPlayerInfo.AddExp(value); break;
             }
         }
     }

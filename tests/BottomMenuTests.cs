@@ -144,12 +144,13 @@ public class BottomMenuTests : IDisposable
 		Assert.Equal(1, me.adventureCount);
 		Assert.Contains(Text("NoAdventureCount"), Driver.Show());
 
-		// at the end of the wait one attempt comes back, and the wait starts again while any is missing
-		gm.adventureChargeTime = DateTime.Now.AddSeconds(-1);
+		// one attempt comes back a wait, the next wait counted on from the last while any is missing:
+		// away 31 minutes, two come back
+		gm.adventureChargeTime = DateTime.Now.AddMinutes(-UIBottom.ADVENTURE_CHARGE_MINUTES - 1);
 		Driver.Wait(0.1f);
-		Assert.Equal(1, me.numOfPossibleAdventure);
+		Assert.Equal(2, me.numOfPossibleAdventure);
 		Assert.True(gm.isCheckAdventureTime);
-		Assert.True(gm.adventureChargeTime > DateTime.Now.AddMinutes(UIBottom.ADVENTURE_CHARGE_MINUTES - 1));
+		Assert.True(gm.adventureChargeTime > DateTime.Now.AddMinutes(UIBottom.ADVENTURE_CHARGE_MINUTES - 2));
 	}
 
 	[Fact]

@@ -144,6 +144,11 @@ public class TopMenuTests : System.IDisposable
 		Assert.Equal(paid, gm.myPlayerInfo.money);
 		Assert.Equal(paid.ToString(), Find<UITop>().moneyLabel.text);
 		Assert.False(Driver.Tap("ShopPopupItem.OnClickScrollViewItem", row));   // the row shows bought
+		gm.myPlayerInfo.MinusNumOfPossibleAdventure(1);                      // a paid refill also ends the recharge wait
+		gm.isCheckAdventureTime = true;
+		Assert.True(Driver.Tap("ShopPopupItem.OnClickScrollViewItem", Enumerable.Range(1, count).First(i => gm.GetShopItemData(i).ShopType == eShopType.AdventureCharge)));
+		Assert.Equal(gm.initPlayerData.numOfPossibleAdventure, gm.myPlayerInfo.numOfPossibleAdventure);
+		Assert.False(gm.isCheckAdventureTime);
 		Assert.True(gm.LoadGameData());
 		Assert.Equal(paid, gm.myPlayerInfo.money);
 	}

@@ -340,7 +340,7 @@ namespace StandIn
                     break;
                 case "SecretaryCharacter":
                     AddTweens(((SecretaryCharacter)c).m_text.gameObject);
-                    c.gameObject.SetActive(false);
+                    ((SecretaryCharacter)c).m_text.gameObject.SetActive(false);
                     break;
                 case "SkyBackground":
                     List<GameObject> backs = ((SkyBackground)c).backList;

@@ -106,6 +106,14 @@ namespace UnityEngine
                 Step((float)Math.Min(dt, Math.Max(end + Eps - Time.s_time, 1e-4)));
         }
 
+        /// <summary>The app ends: OnApplicationQuit on every live (awakened, not destroyed) behaviour that has one.</summary>
+        public static void Quit()
+        {
+            foreach (MonoBehaviour mb in LiveBehaviours())
+                if (mb.m_awakened && !mb.m_destroyed)
+                    CallMessage(mb, "OnApplicationQuit");
+        }
+
         static bool Runs(MonoBehaviour mb)
         {
             return !mb.m_destroyed && mb.m_awakened && mb.enabled && mb.m_gameObject.activeInHierarchy;
