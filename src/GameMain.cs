@@ -49,7 +49,7 @@ public class GameMain : MonoBehaviour
 			desk.SetRemoveWorkCallback(OnRemoveWork);
 
 			// the saved work back on its desk; on the player's desk this also sets currWorkCount
-			desk.SetWorkListStr(gm.GetDeskWorkStr((int)desk.ownerGrade) ?? string.Empty);
+			desk.SetWorkListStr(gm.GetDeskWorkStr((int)desk.ownerGrade));
 			desk.DoWork();
 		}
 
@@ -224,6 +224,10 @@ public class GameMain : MonoBehaviour
 	/// </summary>
 	private void OnPromotionRoll()
 	{
+		// a career that ended meanwhile (HP out on the tap that finished the work) rolls nothing
+		if (gm.isGameEnd)
+			return;
+
 		m_isPromotionSuccess = Random.Range(0f, 100f) < myInfo.promotionPercent;
 		if (m_isPromotionSuccess)
 		{

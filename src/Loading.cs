@@ -46,6 +46,7 @@ public class Loading : UIBase
 		// Random.Range with ints excludes the max, so 4 to 6 one-second ticks pass before the next
 		// scene loads.
 		m_checkCount = UnityEngine.Random.Range(4, 7);
+		m_passTime = 1f;
 		Caching.CleanCache();
 		System.GC.Collect();
 		Resources.UnloadUnusedAssets();
@@ -62,8 +63,8 @@ public class Loading : UIBase
 
 	void Update()
 	{
-		// Both timers start at zero, so the first frame does not pass this check; after that each
-		// tick restarts the window at about one second.
+		// The first tick comes after one second (Start sets m_passTime), and each tick restarts the
+		// window at about one second.
 		if (m_time > m_passTime)
 		{
 			m_count++;

@@ -217,5 +217,25 @@ public class GameMainTests : IDisposable
 		Assert.Equal(1, me.grade);
 		Assert.False(gm.isGameEnd);
 		Assert.Contains(Label(me.money), Driver.Show());
+
+		// the Loading screen's fade of the music ends with it
+		Driver.Wait(20);
+		Assert.Contains(SoundManager.instance.GetComponents<AudioSource>(), a => a.loop && a.isPlaying && a.volume >= 0.8f);
+	}
+
+	[Fact]
+	public void APendingEventStoryStaysOnTheCharacterThroughAPromotion()
+	{
+		StartGameMain();
+		MyCharacter character = GameObject.Find("GameMain").GetComponent<GameMain>().myCharacter;
+		character.ChangeEventStroyState(1);
+		me.SetPromotionPercent(100f);
+		me.AddExp(gm.GetMyGradeData().experience);
+		Driver.Wait(7);
+		Assert.Equal(2, me.grade);
+		Assert.True(character.eventSprite.gameObject.activeInHierarchy);
+		Assert.True(Driver.Tap("PromotionSuccessPopup.Close"));
+		Assert.True(Driver.Tap("MyCharacter.OnClickEventStory"));
+		Assert.Contains("[popup EventStoryPopup]", Driver.Show());
 	}
 }

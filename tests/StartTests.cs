@@ -57,10 +57,10 @@ public class StartTests : System.IDisposable
 		}
 		Assert.True(frames.Count >= 6);
 
-		// Loading's 4-6 one-second ticks start on its second frame, so GameMain comes 3.2-5.4 s after the tap.
+		// Loading's 4-6 one-second ticks: GameMain after 4-6 s (one frame more per tick), not before 4 s.
 		float elapsed = Time.time - tapped;
 		Assert.Equal("GameMain", Application.loadedLevelName);
-		Assert.InRange(elapsed, 3f, 6f);
+		Assert.InRange(elapsed, 4f, 6.5f);
 	}
 
 	[Fact]
