@@ -73,6 +73,10 @@ public class GameMain : MonoBehaviour
 		if (gm.isGamePause || gm.isGameEnd)
 			return;
 
+		// the President may retire of his own will (UITop's volunteer button)
+		if (myInfo.grade == (int)eGrade.President)
+			ShowTutorial(eTutorialType.FirstRetirement, null);
+
 		// experience from anywhere (work, part-time job, adventure, event story) starts the promotion
 		CheckPromotion();
 		CheckSubGrade();
@@ -88,6 +92,7 @@ public class GameMain : MonoBehaviour
 				eGrade seniorGrade = (eGrade)Mathf.Min(myInfo.grade + 1, (int)eGrade.President);
 				GetMyDesk().AddWork(seniorGrade, 1);
 				myInfo.AddWork(1);
+				ShowTutorial(eTutorialType.FirstHelp, null);
 			}
 		}
 

@@ -19,10 +19,12 @@ public class GameMainTests : IDisposable
 	}
 
 	// A new player; `before` runs in the start menu, then the start tap and Loading.
-	static void StartGameMain(Action before = null)
+	static void StartGameMain(Action before = null, bool tutorialsSeen = true)
 	{
 		PlayerPrefs.DeleteAll();
 		Driver.Start();
+		gm.SetTutorialCheck(eTutorialType.FirstHelp, tutorialsSeen);
+		gm.SetTutorialCheck(eTutorialType.FirstRetirement, tutorialsSeen);
 		if (before != null)
 			before();
 		Assert.True(Driver.Tap("StartMenu.OnClickStart"));
@@ -62,6 +64,19 @@ public class GameMainTests : IDisposable
 	static Desk GetDesk(int grade)
 	{
 		return GameObject.Find("GameMain").GetComponent<GameMain>().deskList[grade - 1];
+	}
+
+	[Fact]
+	public void TheFirstWorkShowsItsTutorialOnce()
+	{
+		StartGameMain(null, false);
+		for (int i = 0; i < 30 && me.currWorkCount == 0; i++)
+			Driver.Wait(1);
+		Assert.True(Singleton<PopupManager>.instance.IsContainPopup<TutorialPopup>());
+		Assert.True(gm.isGamePause);
+		Assert.True(Driver.Tap("TutorialPopup.Close"));
+		Assert.True(gm.GetTutorialCheck(eTutorialType.FirstHelp));
+		Assert.False(gm.isGamePause);
 	}
 
 	[Fact]
