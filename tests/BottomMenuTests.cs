@@ -13,6 +13,9 @@ public class BottomMenuTests : IDisposable
 	{
 		PlayerPrefs.DeleteAll();
 		Driver.Start();
+		UnityEngine.Random.InitState(0);
+		gm.SetTutorialCheck(eTutorialType.FirstHelp, true);
+		gm.SetTutorialCheck(eTutorialType.FirstRetirement, true);
 		Assert.True(Driver.Tap("StartMenu.OnClickStart"));
 		Driver.Wait(7);
 		Assert.Equal("GameMain", Application.loadedLevelName);

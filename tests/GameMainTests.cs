@@ -23,6 +23,7 @@ public class GameMainTests : IDisposable
 	{
 		PlayerPrefs.DeleteAll();
 		Driver.Start();
+		UnityEngine.Random.InitState(0);
 		gm.SetTutorialCheck(eTutorialType.FirstHelp, tutorialsSeen);
 		gm.SetTutorialCheck(eTutorialType.FirstRetirement, tutorialsSeen);
 		if (before != null)
@@ -189,6 +190,7 @@ public class GameMainTests : IDisposable
 		StartGameMain();
 		ForceWorkEvent(true);
 		FinishOneWork();
+		me.AddProcessingWorkCount(me.availableWorkCount);     // quota spent: no work, so no promotion popup, in the fever
 		Assert.True(gm.isFeverTime);
 		Assert.Contains("[popup FeverTimePopup]", Driver.Show());
 

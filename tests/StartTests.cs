@@ -17,6 +17,7 @@ public class StartTests : System.IDisposable
 		PlayGames.Reset();
 		Billing.Reset();
 		Share.Reset();
+		Random.InitState(0);
 	}
 
 	public void Dispose()

@@ -23,6 +23,9 @@ public class TopMenuTests : System.IDisposable
 		Billing.Reset();
 		Share.Reset();
 		Driver.Start();
+		Random.InitState(0);
+		gm.SetTutorialCheck(eTutorialType.FirstHelp, true);
+		gm.SetTutorialCheck(eTutorialType.FirstRetirement, true);
 		Assert.True(Driver.Tap("StartMenu.OnClickStart"));
 		Driver.Wait(7);
 		Assert.Equal("GameMain", Application.loadedLevelName);
