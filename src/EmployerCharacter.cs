@@ -158,7 +158,7 @@ public class EmployerCharacter : MonoBehaviour
 			m_time = Time.deltaTime;
 			m_passTime = Time.deltaTime + FEVER_TIME;			
 			
-			int rand = Random.Range(1, Singleton<GameManager>.instance.etcData.employerTextCount);
+			int rand = Random.Range(1, Singleton<GameManager>.instance.etcData.employerTextCount + 1);
 			m_text.text = Singleton<LocalizeManager>.instance.Get(string.Format("EmployerText{0:00}", rand));
 						
 			m_tp.PlayForward();

@@ -634,7 +634,7 @@ public class GameMain : MonoBehaviour
 		});
 	}
 
-	private void SaveGame()
+	public void SaveGame()
 	{
 		// a career's end makes its own saves: the desks still hold the ended career's work
 		if (gm.isGameEnd)

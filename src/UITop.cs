@@ -98,7 +98,7 @@ public class UITop : MonoBehaviour
         //----------------------------------------
 
         // Level Language
-        if (Singleton<LocalizeManager>.instance.currLanguage == LocalizeManager.eLanguageType.Korean)
+        if (Singleton<LocalizeManager>.instance.currLanguage == LocalizeManager.eLanguageType.English)
         {
             // From level 20 on, the last digit picks a suffix: 21 gives "st Co.", 22 "nd Co.", 23
             // "rd Co.", and 20 or 24 the localized text. This label is set only here, not in

@@ -89,24 +89,62 @@ public class TopMenuTests : System.IDisposable
 		Assert.DoesNotContain(SoundManager.instance.GetComponents<AudioSource>(), s => s.isPlaying);
 	}
 
+	// Settings -> Language -> the button -> OK, and the wait until GameMain is back.
+	static void ChangeLanguage(string button)
+	{
+		OpenSettings();
+		Assert.True(Driver.Tap("SettingPopup.OnClickLanguage"));
+		Assert.True(Driver.Tap("ChangeLanguagePopup." + button));
+		Assert.True(Driver.Tap("CommonPopup.ClickOk"));
+		Assert.Equal("Loading", Application.loadedLevelName);
+		for (int i = 0; i < 100 && Application.loadedLevelName != "GameMain"; i++)
+			Driver.Wait(0.1f);
+		Assert.Equal("GameMain", Application.loadedLevelName);
+		Driver.Wait(0.05f);                                    // GameMain's Start
+	}
+
+	static string DesksWork()
+	{
+		return string.Join("|", GameObject.Find("GameMain").GetComponent<GameMain>().deskList.Select(d => d.GetWorkListStr()));
+	}
+
 	[Fact]
-	public void ChoosingKoreanReloadsGameMainInKorean()
+	public void ChoosingKoreanReloadsGameMainInKoreanWithTheDesksAsTheyWere()
 	{
 		StartGameMain();
 		string english = Find<UITop>().gradeTextLabel.text;
-		OpenSettings();
-		Assert.True(Driver.Tap("SettingPopup.OnClickLanguage"));
-		Assert.True(Driver.Tap("ChangeLanguagePopup.OnClickKorean"));
-		Assert.True(Driver.Tap("CommonPopup.ClickOk"));
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Driver.Wait(7);
+		PlayerInfo me = gm.myPlayerInfo;
+		for (int i = 0; i < 30 && me.currWorkCount == 0; i++)
+			Driver.Wait(1);
+		EngineLoop.Quit();                                     // saved with this work on the desk, as on a quit
+		int total = me.totalWorkCount;
+		for (int i = 0; i < 300 && me.totalWorkCount == total; i++)   // then the work is finished
+			Assert.True(Driver.Tap("Desk.OnClickMyDesk", me.grade));
+		string desks = DesksWork();
+		int works = me.currWorkCount, money = me.money, experience = me.experience, hp = me.hp;
 
-		Assert.Equal("GameMain", Application.loadedLevelName);
+		ChangeLanguage("OnClickKorean");
 		Assert.Equal(LocalizeManager.eLanguageType.Korean, Singleton<LocalizeManager>.instance.currLanguage);
 		UITop uiTop = Find<UITop>();
 		Assert.Equal(L("UITop_GradeText"), uiTop.gradeTextLabel.text);
 		Assert.NotEqual(english, uiTop.gradeTextLabel.text);
 		Assert.False(gm.isGamePause);
+		Assert.Equal(desks, DesksWork());
+		Assert.Equal(works, me.currWorkCount);
+		Assert.Equal(money, me.money);
+		Assert.Equal(experience, me.experience);
+		Assert.Equal(hp, me.hp);
+	}
+
+	[Fact]
+	public void TheCompanyOrdinalIsEnglishOnlyUnderEnglish()
+	{
+		StartGameMain();
+		gm.myPlayerInfo.AddLevel(21 - gm.myPlayerInfo.level);
+		ChangeLanguage("OnClickKorean");
+		Assert.Equal(L("UITop_LevelText"), Find<UITop>().levelTextLabel.text);
+		ChangeLanguage("OnClickEnglish");
+		Assert.Equal("st Co.", Find<UITop>().levelTextLabel.text);
 	}
 
 	[Fact]
