@@ -149,11 +149,11 @@ public class ChangeLanguagePopup : UIBase {
 
                 var curSceneName = Application.loadedLevelName;
                 if (curSceneName.Equals(eSceneType.GameMain.ToString())) {
-                    // In GameMain, the work count is reset and the data saved with the desks' work
-                    // (GameMain's own save, as on a pause or a quit) before leaving the scene. The reload
-                    // then passes through the Loading scene with GameMain as both the previous and the next scene.
-                    Singleton<GameManager>.instance.myPlayerInfo.ResetCurrWorkCount();
+                    // In GameMain, the data is saved with the desks' work (GameMain's own save, as on a pause
+                    // or a quit), then the work count reset, before leaving the scene: the reload puts the saved work
+                    // back. It passes through the Loading scene with GameMain as both the previous and the next scene.
                     GameObject.Find("GameMain").GetComponent<GameMain>().SaveGame();
+                    Singleton<GameManager>.instance.myPlayerInfo.ResetCurrWorkCount();
 
                     // TitleScene에서 로딩씬으로 넘어가기 위한 값
                     Singleton<GameManager>.instance.SetPrevSceneNum((int)eSceneType.GameMain);

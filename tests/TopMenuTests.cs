@@ -114,12 +114,13 @@ public class TopMenuTests : System.IDisposable
 		StartGameMain();
 		string english = Find<UITop>().gradeTextLabel.text;
 		PlayerInfo me = gm.myPlayerInfo;
-		for (int i = 0; i < 30 && me.currWorkCount == 0; i++)
+		for (int i = 0; i < 60 && me.currWorkCount < 2; i++)
 			Driver.Wait(1);
-		EngineLoop.Quit();                                     // saved with this work on the desk, as on a quit
+		EngineLoop.Quit();                                     // saved with these works on the desk, as on a quit
 		int total = me.totalWorkCount;
-		for (int i = 0; i < 300 && me.totalWorkCount == total; i++)   // then the work is finished
+		for (int i = 0; i < 300 && me.totalWorkCount == total; i++)   // then one work is finished
 			Assert.True(Driver.Tap("Desk.OnClickMyDesk", me.grade));
+		Assert.True(me.currWorkCount > 0);                     // and the language changed while the desk holds work
 		string desks = DesksWork();
 		int works = me.currWorkCount, money = me.money, experience = me.experience, hp = me.hp;
 
