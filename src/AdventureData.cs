@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class AdventureData
 {
@@ -27,7 +28,7 @@ public class AdventureData
             string strValue = keyValue[1];
 
             int key = int.Parse(strKey);
-            float value = float.Parse(strValue);
+            float value = float.Parse(strValue, CultureInfo.InvariantCulture);
             m_successRewardList.Add(key, value);
         }
 
@@ -43,7 +44,7 @@ public class AdventureData
             string strValue = keyValue[1];
 
             int key = int.Parse(strKey);
-            float value = float.Parse(strValue);
+            float value = float.Parse(strValue, CultureInfo.InvariantCulture);
             m_failRewardList.Add(key, value);
         }
     }

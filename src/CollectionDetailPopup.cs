@@ -91,6 +91,7 @@ public class CollectionDetailPopup : UIBase {
 
                     descriptionLabel2.text = desc;
                     subDescLabel.text = subDusc;                   
+                    subDescLabel.gameObject.SetActive( true );
                 }
 			}break;
 			case eCollectionButtonType.Retirement: {
@@ -112,6 +113,7 @@ public class CollectionDetailPopup : UIBase {
 
                     descriptionLabel2.text = desc;
                     subDescLabel.text = subDusc;                   
+                    subDescLabel.gameObject.SetActive( true );
                 }
 			}break;
 		}

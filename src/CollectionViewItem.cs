@@ -35,13 +35,13 @@ public class CollectionViewItem : MonoBehaviour {
 		}
     }
     /// <summary>
-    /// Hides every slot. The row must then be refilled with SetItemInfo. m_indexArr is not cleared
-    /// here.
+    /// Hides every slot and forgets their entries. The row must then be refilled with SetItemInfo.
     /// </summary>
     public void Init(eCollectionButtonType type, Action<int> onClickAction) {
 		// 초기화
 		m_type = type;
 		m_onClickAction = onClickAction;
+		m_indexArr.Clear();
 
 		foreach (var button in buttonList) {
 			button.gameObject.SetActive(false);
@@ -108,7 +108,17 @@ public class CollectionViewItem : MonoBehaviour {
 			}break;
 			}
 
+            // A slot that showed a locked entry before is made clickable again.
+            button.enabled = true;
+            var buttonScale = button.gameObject.GetComponent<UIButtonScale>();
+            if (buttonScale != null) {
+                buttonScale.enabled = true;
+            }
+
             BoxCollider boxCollider = button.GetComponent<BoxCollider>();
+            if (boxCollider != null) {
+                boxCollider.enabled = true;
+            }
             UISprite sprite = button.GetComponent<UISprite>();
             if (boxCollider != null && sprite != null) {
                 // The collider is sized to the button sprite's width and height, and its z size is
@@ -122,6 +132,7 @@ public class CollectionViewItem : MonoBehaviour {
             }
 
             
+            nameLabel.color = Color.white;
             nameLabel.text = name;
             
         }

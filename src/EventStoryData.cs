@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One story event. The constructor parses the reward and participant strings into dictionaries.
@@ -61,8 +62,8 @@ public class EventStoryData
 		m_retirementIndex = retirementIndex;
 
 		// Parts with no '=' are skipped, so an empty string gives an empty list. A repeated key
-		// makes Add throw, and text that is not a number makes Parse throw. float.Parse follows
-		// the current culture's decimal separator.
+		// makes Add throw, and text that is not a number makes Parse throw. Multipliers are read
+		// with a decimal point under every locale.
 		string[] strokey = okReward.Split(',');
 		foreach (string str in strokey)
 		{
@@ -74,7 +75,7 @@ public class EventStoryData
 			string value = s[1];
 
 			int reward_key = int.Parse(key);
-			float reward_multi = float.Parse(value);
+			float reward_multi = float.Parse(value, CultureInfo.InvariantCulture);
 			m_okRewardList.Add(reward_key, reward_multi);
 		}
 
@@ -89,7 +90,7 @@ public class EventStoryData
 			string value = s[1];
 
 			int reward_key = int.Parse(key);
-			float reward_multi = float.Parse(value);
+			float reward_multi = float.Parse(value, CultureInfo.InvariantCulture);
 			m_cancelRewardList.Add(reward_key, reward_multi);
 		}
 

@@ -67,6 +67,8 @@ public class PartTimeJobPopup : UIBase
             {
                 chargeLabel.text = LocalizeManager.instance.Get("NextToPartTimeWork");
                 chargeLabel.text += " 00:00";
+                chargeLabel.gameObject.SetActive(false);
+                btnOkSprie.gameObject.SetActive(true);
 
                 m_isCheckTime = false;
             }

@@ -52,7 +52,7 @@ public class PromotionPopup : UIBase
         m_endEffectCallback = callback;
 
         standByObj.SetActive(false);
-        var labels = standByObj.GetComponentsInChildren<UISprite>();
+        var labels = standByObj.GetComponentsInChildren<UISprite>(true);
         foreach( var d in labels )
         {
             d.color = new Color(1f, 1f, 1f, 0f );

@@ -220,8 +220,7 @@ public class SkyBackground : MonoBehaviour
 
     void PlayCarPassingEffect()
     {
-        // Only remainders 0 and 1 map to a sound.
-        int modVal = m_carPassingCount % 3;
+        int modVal = m_carPassingCount % 2;
         if (modVal == 0)
         {
             SoundManager.instance.PlayEffect(eEffectSoundType.CarPassing1);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 
@@ -30,7 +31,7 @@ public class SubGradeData
             string strValue = keyValue[1];
 
             int key = int.Parse(strKey);
-            float value = float.Parse(strValue);
+            float value = float.Parse(strValue, CultureInfo.InvariantCulture);
             m_rewardList.Add(key, value);
         }
     }

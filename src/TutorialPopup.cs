@@ -267,7 +267,7 @@ public class TutorialPopup : UIBase
             }
         }
 
-        titleLabel.text = Singleton<LocalizeManager>.instance.Get(string.Format("TutorialText{0:00}_01", index));
+        subTitleLabel.text = Singleton<LocalizeManager>.instance.Get(string.Format("TutorialText{0:00}", index));
     }
     
 	void SettingPagingBoxCollider()

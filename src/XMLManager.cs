@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Loads every bundled XML table under Resources/XML once at startup and hands each parsed row to
@@ -243,12 +244,11 @@ public class XMLManager : Singleton<XMLManager>
 
             int iIndex = int.Parse(wIndex);
             string sType = wType;
-            // float.Parse follows the current culture. Under a locale that uses a comma decimal
-            // separator, "0.5" either fails to parse or is misread, so these percent values depend
-            // on the device locale.
-            float fPercent = float.Parse(wPercent) ;
-            float fIncreasedPercent = float.Parse(wIncreasedPercent) ;
-            float fMaxPercent = float.Parse(wMaxPercent) ;
+            // The tables write decimals with a point, so these percent values parse the same under
+            // every device locale.
+            float fPercent = float.Parse(wPercent, CultureInfo.InvariantCulture) ;
+            float fIncreasedPercent = float.Parse(wIncreasedPercent, CultureInfo.InvariantCulture) ;
+            float fMaxPercent = float.Parse(wMaxPercent, CultureInfo.InvariantCulture) ;
 			string sGameEndTextImgPath = wGameEndTextImgPath;
 
             RetirementData retirementData = new RetirementData(iIndex, sType, fPercent, fIncreasedPercent, fMaxPercent, sGameEndTextImgPath);
@@ -299,9 +299,8 @@ public class XMLManager : Singleton<XMLManager>
             int iMoney = int.Parse(wMoney);
             int iExperience = int.Parse(wExperience);
             int iHp = int.Parse(wHp);
-            // hpchargingtime is a float, so it is culture-sensitive the same way retirement
-            // percentages are.
-            float fHpChargingTime = float.Parse(wHpChargingTime);
+            // hpchargingtime is a float, parsed with a decimal point as the retirement percentages are.
+            float fHpChargingTime = float.Parse(wHpChargingTime, CultureInfo.InvariantCulture);
             int iHpChargeQuantity = int.Parse(wHpChargeQuantity);
             int iWorkSpeed = int.Parse(wWorkSpeed);
             int iWorkAbility = int.Parse(wWorkAbility);
@@ -311,7 +310,7 @@ public class XMLManager : Singleton<XMLManager>
 
             // increasedpromotionpercent is a float, while promotionfailcount and the answer counts
             // that follow are ints.
-            float fIncreasedPromotionPercent = float.Parse(wIncreasedPromotionPercent);
+            float fIncreasedPromotionPercent = float.Parse(wIncreasedPromotionPercent, CultureInfo.InvariantCulture);
             int iPromotionFailCount = int.Parse(wPromotionFailCount);
             int iPositiveAnswerCount = int.Parse(wPositiveAnswerCount);
 			int iTotalPositiveAnswerCount = int.Parse(wTotalPositiveAnswerCount);
@@ -392,9 +391,9 @@ public class XMLManager : Singleton<XMLManager>
             int iIndex = int.Parse(wIndex);
             int iPrice = int.Parse(wPrice);
             int iType = int.Parse(wType);
-            // upgradepromotionpercent is the only float field in this row and parses according to
-            // the current culture.
-            float fUpgradePromotionPercent = float.Parse(wUpgradePromotionPercent);
+            // upgradepromotionpercent is the only float field in this row and parses with a
+            // decimal point under every locale.
+            float fUpgradePromotionPercent = float.Parse(wUpgradePromotionPercent, CultureInfo.InvariantCulture);
             int iUpgradeAddMoney = int.Parse(wUpgradeAddMoney);
             int iUpgradeAddExp = int.Parse(wUpgradeAddExp);
 			int iUpgradeLowRankWorkAbility = int.Parse(wUpgradeLowRankWorkAbility);
@@ -491,8 +490,8 @@ public class XMLManager : Singleton<XMLManager>
 			string wClickTextViewTime = node.SelectSingleNode("clicktextviewtime").InnerText;
 			
 			int iIndex = int.Parse (wIndex);
-			// clicktextviewtime is a float and parses according to the current culture.
-			float fClickTextViewTime = float.Parse (wClickTextViewTime);
+			// clicktextviewtime is a float and parses with a decimal point under every locale.
+			float fClickTextViewTime = float.Parse (wClickTextViewTime, CultureInfo.InvariantCulture);
 			
 			OpeningStory initPlayerData = new OpeningStory(iIndex, fClickTextViewTime);
 			
@@ -688,11 +687,11 @@ public class XMLManager : Singleton<XMLManager>
 			int iRepeatOpeningNum = int.Parse (wRepeatOpeningNum);
 			int iSkipOpeningNum = int.Parse (wSkipOpeningNum);
 			int iFevertimeCheckNum = int.Parse (wFevertimeCheckNum);
-			// Fever-time and event-story percentages are floats and parse according to the current
-			// culture. All other fields in this row are ints.
-			float fFevertimePercent = float.Parse (wFevertimePercent);
+			// Fever-time and event-story percentages are floats and parse with a decimal point
+			// under every locale. All other fields in this row are ints.
+			float fFevertimePercent = float.Parse (wFevertimePercent, CultureInfo.InvariantCulture);
 			int iEventStoryChkNum = int.Parse (wEventStoryChkNum);
-			float fEventStoryPercent = float.Parse (wEventStoryPercent);
+			float fEventStoryPercent = float.Parse (wEventStoryPercent, CultureInfo.InvariantCulture);
 			int iPartTimeJobRewardMin = int.Parse (wPartTimeJobRewardMin);
 			// No check here ensures that parttimejobrewardmin is no greater than
 			// parttimejobrewardmax.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,27 @@ public class GameManagerTests
             Assert.NotNull(gm.GetRetirementData(e.retirementIndex));
         foreach (AdventureData a in gm.adventureDataList.Values)
             Assert.NotNull(gm.GetRetirementData(a.retirementIndex));
+    }
+
+    [Fact]
+    public void RewardRows_ReadDecimalPointsUnderACommaLocale()
+    {
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            AdventureData adventure = new AdventureData(1, "2=1.5", "6=0.5", 100, 0);
+            Assert.Equal(1.5f, adventure.successRewardList[2]);
+            Assert.Equal(0.5f, adventure.failRewardList[6]);
+            EventStoryData story = new EventStoryData(1, 1, "2", "1", "2=2.5", "3=0.25", 0);
+            Assert.Equal(2.5f, story.okRewardList[2]);
+            Assert.Equal(0.25f, story.cancelRewardList[3]);
+            Assert.Equal(1.5f, new SubGradeData(1, "", 1, 30, "4=1.5").rewardList[4]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
     }
 
     [Fact]
