@@ -51,7 +51,7 @@ public class MyCharacter : CharacterBase
 
 	public void RefreshCharSprite()
 	{
-		if ((int)Singleton<GameManager>.instance.myPlayerInfo.subGrade == 0)
+		if (Singleton<GameManager>.instance.myPlayerInfo.subGrade == eSubGrade.None)
 		{
 			GradeData gradeData = Singleton<GameManager>.instance.GetMyGradeData();
 			m_charImgPath = string.Format(gradeData.imgPath, "01");

@@ -627,7 +627,7 @@ public class PlayerInfo
     {
         m_level = m_level + 1;
 
-        if(m_grade == 12)
+        if(m_grade == (int)eGrade.President)
         {
             m_grade = 1;
         }else{

@@ -135,7 +135,7 @@ public class TutorialPopup : UIBase
         }
 		
 		// 튜토 08, 11 예외처리
-		if(8 == index || 11 == index)
+		if((int)eTutorialType.FirstGameEnd == index || (int)eTutorialType.FirstRetirement == index)
 		{
 			UISprite[] sprites = m_currTutorialObj.GetComponentsInChildren<UISprite>();
 			

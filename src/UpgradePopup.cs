@@ -80,9 +80,9 @@ public class UpgradePopup : UIBase
     {
 		SoundManager.instance.PlayEffect(eEffectSoundType.MenuClick);
         
-        // Leadership is locked below best-score grade 6. The player gets an info popup and this
+        // Leadership is locked below best-score grade DeputyGeneralManager. The player gets an info popup and this
         // menu stays open, with no history entry.
-        if(Singleton<GameManager>.instance.myPlayerInfo.highScoreGrade < 6)
+        if(Singleton<GameManager>.instance.myPlayerInfo.highScoreGrade < (int)eGrade.DeputyGeneralManager)
         {
             CommonPopup commonPopup = Singleton<PopupManager>.instance.Show<CommonPopup>(false);
             commonPopup.Init(Singleton<LocalizeManager>.instance.Get("UpgradeLeaderShipDisabledTitle")
