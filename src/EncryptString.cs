@@ -6,15 +6,14 @@ public static class EncryptString
 	public static string Encrypt(string value, string password)
 	{	
 		DESEncryption DES = new DESEncryption();		
-		string passwordKey = DES.Encrypt (value, password);
-		return passwordKey;
+		return DES.Encrypt (value, password);
 	}
 
 	public static string Decrypt(string value, string password)
 	{		
 		DESEncryption DES = new DESEncryption();		
-		string passwordKey;		
-		DES.TryDecrypt (value, password, out passwordKey);
-		return passwordKey;
+		string plainText;		
+		DES.TryDecrypt (value, password, out plainText);
+		return plainText;
 	}
 }

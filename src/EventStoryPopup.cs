@@ -288,8 +288,7 @@ public class EventStoryPopup : UIBase
             Singleton<GameManager>.instance.myPlayerInfo.ResetNegativeAnswerCount();
 
             // The counter is reset before the end check, so a failed check starts counting afresh.
-            bool check = Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.NegativeAnswer, (int)eGameEndType.NegativeAnswer);
-            if (check == true)
+            if (Singleton<GameManager>.instance.CheckGameEnd(eGameEndType.NegativeAnswer, (int)eGameEndType.NegativeAnswer))
             {
                 // With no end callback set, the game-end path falls through to the ordinary cancel
                 // callback.
