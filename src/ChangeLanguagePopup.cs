@@ -69,70 +69,70 @@ public class ChangeLanguagePopup : UIBase {
 	/// confirmation flow.
 	/// </summary>
 	public void OnClickEnglish() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.English);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.English);
     }
 
     public void OnClickJapanese() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Japanese);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Japanese);
     }
 
     public void OnClickPortugueseBrazil() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.PortugueseBrazil);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.PortugueseBrazil);
     }
 
     public void OnClickChineseSimplified() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.ChineseSimplified);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.ChineseSimplified);
     }
 
     public void OnClickChineseTraditional() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.ChineseTraditional);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.ChineseTraditional);
     }
 
     public void OnClickSpanish() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Spanish);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Spanish);
     }
 
     public void OnClickPortuguesePortugal() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.PortuguesePortugal);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.PortuguesePortugal);
     }
 
     public void OnClickFrench() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.French);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.French);
     }
 
     public void OnClickKorean() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Korean);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Korean);
     }
 
     public void OnClickRussian() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Russian);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Russian);
     }
 
     public void OnClickPolish() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Polish);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Polish);
     }
 
     public void OnClickSpanishMexico() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.SpanishMexico);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.SpanishMexico);
     }
 
     public void OnClickGerman() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.German);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.German);
     }
 
     public void OnClickTurkish() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Turkish);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Turkish);
     }
 
     public void OnClickItalian() {
-        ChangeLanguageSuccess(LocalizeManager.eLanguageType.Italian);
+        ConfirmChangeLanguage(LocalizeManager.eLanguageType.Italian);
     }
 
     /// <summary>
     /// The language only changes inside the OK callback, so cancelling the confirmation leaves the
     /// setting untouched. This popup is pushed to history before the confirmation opens.
     /// </summary>
-    private void ChangeLanguageSuccess(LocalizeManager.eLanguageType type) {
+    private void ConfirmChangeLanguage(LocalizeManager.eLanguageType type) {
         Singleton<PopupManager>.instance.AddHistoryPopup(gameObject);
 
         // 팝업

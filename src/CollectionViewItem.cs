@@ -74,13 +74,13 @@ public class CollectionViewItem : MonoBehaviour {
 		}
 
 		// For example, seq 7 goes to slot 1. Seq must stay non-negative for the list lookups.
-		int subSeq = (seq % 3);
-		UIButton button = buttonList[subSeq];
-		GameObject number = numberList[subSeq];
-		UISprite characterSprite = characterList[subSeq];
-		UISprite questionImg = questionImgList[subSeq];
-        UISprite newImg = newList[subSeq];
-        UILabel nameLabel = nameLabelList[subSeq];
+		int slot = (seq % 3);
+		UIButton button = buttonList[slot];
+		GameObject number = numberList[slot];
+		UISprite characterSprite = characterList[slot];
+		UISprite questionImg = questionImgList[slot];
+        UISprite newImg = newList[slot];
+        UILabel nameLabel = nameLabelList[slot];
 
 		button.gameObject.SetActive(true);
         nameLabel.gameObject.SetActive(true);
@@ -123,12 +123,12 @@ public class CollectionViewItem : MonoBehaviour {
             if (boxCollider != null && sprite != null) {
                 // The collider is sized to the button sprite's width and height, and its z size is
                 // kept.
-                Vector3 bcize = boxCollider.size;
+                Vector3 colliderSize = boxCollider.size;
 
-                bcize.x = sprite.width;
-                bcize.y = sprite.height;
+                colliderSize.x = sprite.width;
+                colliderSize.y = sprite.height;
 
-                boxCollider.size = bcize;
+                boxCollider.size = colliderSize;
             }
 
             

@@ -83,7 +83,7 @@ public class CollectionViewPopup : UIBase
 
     private void AddGradeItems()
     {
-        int num          = 0;
+        int seq          = 0;
         int gridItemNum = 0;
         CollectionViewItem item = null;
 
@@ -106,44 +106,44 @@ public class CollectionViewPopup : UIBase
                     if (go == null)
                         break;
 
-                    CollectionViewItem tp = go.GetComponent<CollectionViewItem>();
-                    if (tp == null)
+                    CollectionViewItem rowItem = go.GetComponent<CollectionViewItem>();
+                    if (rowItem == null)
                         break;
 
-                    tp.Init(eCollectionButtonType.Grade, this.OnClickGradeItem);
+                    rowItem.Init(eCollectionButtonType.Grade, this.OnClickGradeItem);
 
-                    tp.SetItemInfo(data.index,
+                    rowItem.SetItemInfo(data.index,
                                    Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.index)),
-                                   num,
+                                   seq,
                                    false);
 
                     // Parenting under the grid keeps the prefab's scale from being inherited; the
                     // scale is then forced back to one.
-                    tp.transform.parent      = grid.transform;
-                    tp.transform.localScale = Vector3.one;
+                    rowItem.transform.parent      = grid.transform;
+                    rowItem.transform.localScale = Vector3.one;
 
-                    item = tp;
+                    item = rowItem;
 
-                    num++;
+                    seq++;
 
                     break;
                 case 2:
                     // 3的倍數的第二個
                     item.SetItemInfo(data.index,
                                      Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.index)),
-                                     num,
+                                     seq,
                                      false);
 
-                    num++;
+                    seq++;
                     break;
                 case 0:
                     // 最後一個
                     item.SetItemInfo(data.index,
                                      Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.index)),
-                                     num,
+                                     seq,
                                      false);
 
-                    num = 0;
+                    seq = 0;
                     break;
             }         
         }
@@ -168,44 +168,44 @@ public class CollectionViewPopup : UIBase
                     if (go == null)
                         break;
 
-                    CollectionViewItem tp = go.GetComponent<CollectionViewItem>();
-                    if (tp == null)
+                    CollectionViewItem rowItem = go.GetComponent<CollectionViewItem>();
+                    if (rowItem == null)
                         break;
 
-                    tp.Init(eCollectionButtonType.Grade, this.OnClickGradeItem);
+                    rowItem.Init(eCollectionButtonType.Grade, this.OnClickGradeItem);
 
-                    tp.SetItemInfo(data.index,
+                    rowItem.SetItemInfo(data.index,
                                    Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.index)),
-                                   num,
+                                   seq,
                                    false);
 
-                    tp.transform.parent      = grid.transform;
-                    tp.transform.localScale = Vector3.one;
+                    rowItem.transform.parent      = grid.transform;
+                    rowItem.transform.localScale = Vector3.one;
 
-                    item = tp;
+                    item = rowItem;
 
-                    num++;
+                    seq++;
 
                     break;
                 case 2:
                     // 3的倍數的第二個
                     item.SetItemInfo(data.index,
                                      Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.index)),
-                                     num,
+                                     seq,
                                      false);
 
-                    num++;
+                    seq++;
                     break;
                 case 0:
                     // 最後一個
                     item.SetItemInfo(data.index,
                                      Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", data.index)),
-                                     num,
+                                     seq,
                                      false);
 
-                    // num is not reset on the grade loop's slot 0 path only; here it is reset too,
-                    // so both loops keep num in 0..2.
-                    num = 0;
+                    // seq is not reset on the grade loop's slot 0 path only; here it is reset too,
+                    // so both loops keep seq in 0..2.
+                    seq = 0;
                     break;
             }
         }
@@ -213,7 +213,7 @@ public class CollectionViewPopup : UIBase
 
     private void AddRetirementItems()
     {
-        int num = 0;
+        int seq = 0;
         CollectionViewItem item = null;
 
         Dictionary<int, RetirementData> retirementDataList = Singleton<GameManager>.instance.retirementDataList;
@@ -227,7 +227,7 @@ public class CollectionViewPopup : UIBase
 
             // Slot comes from the running count of shown entries rather than the data index, so
             // the skipped index does not leave a gap in the grid.
-            switch ((num + 1) % 3)
+            switch ((seq + 1) % 3)
             {
                 case 1:
                     // 3的倍數的第一個
@@ -235,45 +235,45 @@ public class CollectionViewPopup : UIBase
                     if (go == null)
                         break;
 
-                    CollectionViewItem tp = go.GetComponent<CollectionViewItem>();
-                    if (tp == null)
+                    CollectionViewItem rowItem = go.GetComponent<CollectionViewItem>();
+                    if (rowItem == null)
                         break;
 
-                    tp.Init(eCollectionButtonType.Retirement, this.OnClickRetirementItem);
+                    rowItem.Init(eCollectionButtonType.Retirement, this.OnClickRetirementItem);
 
-                    tp.SetItemInfo(data.index,
+                    rowItem.SetItemInfo(data.index,
                                    Singleton<LocalizeManager>.instance.Get(string.Format("RetirementTitle{0:00}", data.index)),
-                                   num,
+                                   seq,
                                    isNew);
 
-                    tp.transform.parent      = grid.transform;
-                    tp.transform.localScale = Vector3.one;
+                    rowItem.transform.parent      = grid.transform;
+                    rowItem.transform.localScale = Vector3.one;
 
-                    item = tp;
+                    item = rowItem;
 
-                    num++;
+                    seq++;
 
                     break;
                 case 2:
                     // 3的倍數的第二個
                     item.SetItemInfo(data.index,
                                      Singleton<LocalizeManager>.instance.Get(string.Format("RetirementTitle{0:00}", data.index)),
-                                     num,
+                                     seq,
                                      isNew);
 
-                    num++;
+                    seq++;
                     break;
                 case 0:
                     // 最後一個
                     item.SetItemInfo(data.index,
                                      Singleton<LocalizeManager>.instance.Get(string.Format("RetirementTitle{0:00}", data.index)),
-                                     num,
+                                     seq,
                                      isNew);
                                     
-                    // Unlike the grade loops, num keeps counting across rows here because it also
+                    // Unlike the grade loops, seq keeps counting across rows here because it also
                     // drives the slot, so each row's items receive positions 0,1,2, 3,4,5 and so
                     // on.
-                    num++;
+                    seq++;
                     break;
             }                 
         }
@@ -382,8 +382,8 @@ public class CollectionViewPopup : UIBase
 
         // Title and description keys use the found data's index; if neither lookup matched, index
         // 0 keys are used.
-        CollectionDetailPopup clp = Singleton<PopupManager>.instance.Show<CollectionDetailPopup>(true);
-        clp.Init(eCollectionButtonType.Grade,
+        CollectionDetailPopup detailPopup = Singleton<PopupManager>.instance.Show<CollectionDetailPopup>(true);
+        detailPopup.Init(eCollectionButtonType.Grade,
                  grade,
                  Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", _index)),
                  Singleton<LocalizeManager>.instance.Get(string.Format("GradeDesc{0:00}", _index)),
@@ -406,8 +406,8 @@ public class CollectionViewPopup : UIBase
         string special   = (percent == 0 ? string.Empty :
              string.Format(Singleton<LocalizeManager>.instance.Get("PercentToSurvival"), percent));
 
-        CollectionDetailPopup clp = Singleton<PopupManager>.instance.Show<CollectionDetailPopup>(true);
-        clp.Init(eCollectionButtonType.Retirement,
+        CollectionDetailPopup detailPopup = Singleton<PopupManager>.instance.Show<CollectionDetailPopup>(true);
+        detailPopup.Init(eCollectionButtonType.Retirement,
                  index,
                  title,
                  desc,

@@ -22,8 +22,8 @@ public class EmployerCharacter : MonoBehaviour
 	private const float FEVER_TIME		 = 2f;
 	private const float ANGLE_TAB 		 = 10f;	
 	
-	private float m_num					 = 0f;	
-	private float m_movePos				 = 0f;
+	private float m_angle					 = 0f;	
+	private float m_moveSpeed				 = 0f;
 	private float m_time				 = 0f;
 	private float m_passTime			 = 0f;
 	
@@ -47,7 +47,7 @@ public class EmployerCharacter : MonoBehaviour
 		transform.localPosition = position;
 
 		m_fromPos = position;
-		m_movePos = 200f;
+		m_moveSpeed = 200f;
 		
 		m_tp = m_text.GetComponent<TweenPosition>();
 		m_ta = m_text.GetComponent<TweenAlpha> ();		
@@ -67,10 +67,10 @@ public class EmployerCharacter : MonoBehaviour
 			{
 				if (m_time > m_passTime)
 				{
-					m_num += ANGLE_TAB;
-					if (m_num > 180f) m_num = 0f;				
+					m_angle += ANGLE_TAB;
+					if (m_angle > 180f) m_angle = 0f;				
 					
-					walkInPos.x += m_movePos * Time.deltaTime;
+					walkInPos.x += m_moveSpeed * Time.deltaTime;
 					transform.localPosition = walkInPos;
 					
 					m_time = Time.deltaTime;
@@ -103,10 +103,10 @@ public class EmployerCharacter : MonoBehaviour
 			{
 				if (m_time > m_passTime)
 				{
-					m_num += ANGLE_TAB;
-					if (m_num > 180f) m_num = 0f;
+					m_angle += ANGLE_TAB;
+					if (m_angle > 180f) m_angle = 0f;
 					
-					walkOutPos.x -= m_movePos * Time.deltaTime;
+					walkOutPos.x -= m_moveSpeed * Time.deltaTime;
 					transform.localPosition = walkOutPos;
 					
 					m_time = Time.deltaTime;				
@@ -147,9 +147,9 @@ public class EmployerCharacter : MonoBehaviour
 			m_passTime = Time.deltaTime + ANI_TAB;
 			m_ch.namePrefix = "Character_walk_01_09";
 			
-			Vector3 x = transform.localEulerAngles;
-			x.y = 0f;
-			transform.localEulerAngles = x;			
+			Vector3 walkInAngles = transform.localEulerAngles;
+			walkInAngles.y = 0f;
+			transform.localEulerAngles = walkInAngles;			
 			break;
 		
 		case eState.StandBy:
@@ -169,9 +169,9 @@ public class EmployerCharacter : MonoBehaviour
 		case eState.WalkOut:
 			m_ch.namePrefix = "Character_walk_01_09";
 			
-			Vector3 scale = transform.localEulerAngles;
-			scale.y = 180f;
-			transform.localEulerAngles = scale;			
+			Vector3 walkOutAngles = transform.localEulerAngles;
+			walkOutAngles.y = 180f;
+			transform.localEulerAngles = walkOutAngles;			
 			
 			m_time = Time.deltaTime;
 			m_passTime = Time.deltaTime + ANI_TAB;			

@@ -64,8 +64,8 @@ public class EventStoryData
 		// Parts with no '=' are skipped, so an empty string gives an empty list. A repeated key
 		// makes Add throw, and text that is not a number makes Parse throw. Multipliers are read
 		// with a decimal point under every locale.
-		string[] strokey = okReward.Split(',');
-		foreach (string str in strokey)
+		string[] okRewardParts = okReward.Split(',');
+		foreach (string str in okRewardParts)
 		{
 			string[] s = str.Split('=');
 			if (s.Length <= 1)
@@ -79,8 +79,8 @@ public class EventStoryData
 			m_okRewardList.Add(reward_key, reward_multi);
 		}
 
-		string[] strckey = cancelReward.Split(',');
-		foreach (string str in strckey)
+		string[] cancelRewardParts = cancelReward.Split(',');
+		foreach (string str in cancelRewardParts)
 		{
 			string[] s = str.Split('=');
 			if (s.Length <= 1)
@@ -96,11 +96,11 @@ public class EventStoryData
 
 		// Split always returns at least one part. An empty questioner string therefore reaches
 		// int.Parse as "" and throws, so the count is never 0 after a successful construction.
-		string[] questionerList = questioner.Split(',');
+		string[] questionerParts = questioner.Split(',');
 		m_questionerList = new Dictionary<int, int>();
-		for (int i = 0; i < questionerList.Length; i++)
+		for (int i = 0; i < questionerParts.Length; i++)
 		{
-			m_questionerList.Add(i, int.Parse(questionerList[i]));
+			m_questionerList.Add(i, int.Parse(questionerParts[i]));
 		}
 
 		// Until SetRandomQuestioner runs, the questioner defaults to the first listed grade.
@@ -110,11 +110,11 @@ public class EventStoryData
 			m_randomQuestioner = 0;
 
 		// Respondents are parsed like the questioners, and an empty string throws the same way.
-		string[] respondentList = respondent.Split(',');
+		string[] respondentParts = respondent.Split(',');
 		m_respondentList = new Dictionary<int, int>();
-		for (int i = 0; i < respondentList.Length; i++)
+		for (int i = 0; i < respondentParts.Length; i++)
 		{
-			m_respondentList.Add(i, int.Parse(respondentList[i]));
+			m_respondentList.Add(i, int.Parse(respondentParts[i]));
 		}
 
 	}
@@ -132,23 +132,22 @@ public class EventStoryData
 			return;
 		}
 
-		Dictionary<int, int> find_list = m_questionerList;
-		int random = Random.Range(0, find_list.Count);
+		int startIndex = Random.Range(0, m_questionerList.Count);
 		int idx = 0;
 		
 		// The search starts at a random position. When an entry fails the rank test, idx is not
 		// advanced, so the next entries are tried in order, and the search does not wrap around.
 		// For example, with {3,5,7}, myGrade 5 and HighRank, a random start of 0 skips 3 and 5 and
 		// picks 7. A random start of 1 also reaches 7.
-		foreach(int key in find_list.Keys)
+		foreach(int key in m_questionerList.Keys)
 		{
-			if (idx != random)
+			if (idx != startIndex)
 			{
 				++idx;
 				continue;
 			}
 
-			int grade = find_list[key];
+			int grade = m_questionerList[key];
 			if (type == eRankType.HighRank)
 			{
 				if (grade <= myGrade)

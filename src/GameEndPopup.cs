@@ -115,12 +115,12 @@ public class GameEndPopup : UIBase
 
             default:
                 m_endTextIndex = 4;
-                var obj = endTextList[4];
-                obj.spriteName = path;
-                obj.MakePixelPerfect_x5();
-                if( obj.width > 600 )
+                var endText = endTextList[4];
+                endText.spriteName = path;
+                endText.MakePixelPerfect_x5();
+                if( endText.width > 600 )
                 {
-                    obj.width = 600;
+                    endText.width = 600;
                 }
 
                 break;

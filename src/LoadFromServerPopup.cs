@@ -34,12 +34,12 @@ public class LoadFromServerPopup : UIBase
         }
         string decryptJson = EncryptString.Decrypt(m_saveData, GameManager.SAVE_PASSWORD);
         JSONNode saveNode = JSON.Parse(decryptJson);
-        JSONNode playNode = saveNode["player"];
+        JSONNode playerNode = saveNode["player"];
 
-        int level = playNode["level"].AsInt;
-        int grade = playNode["grade"].AsInt;
-        int subGrade = playNode["subGrade"].AsInt;
-        int money = playNode["money"].AsInt;
+        int level = playerNode["level"].AsInt;
+        int grade = playerNode["grade"].AsInt;
+        int subGrade = playerNode["subGrade"].AsInt;
+        int money = playerNode["money"].AsInt;
 
         string charImgPath = GameManager.instance.GetCharacterImgPath(grade, (eSubGrade)subGrade);
         m_character.spriteName = string.Format("{0}_1", charImgPath);

@@ -140,8 +140,8 @@ public class PlayerInfo
         {
             if (m_processingWorkCount - 0.1f > (int)m_processingWorkCount)
             {
-                int percent = ((int)m_processingWorkCount) % 5;
-                if (percent == 0)
+                int remainder = ((int)m_processingWorkCount) % 5;
+                if (remainder == 0)
                 {
                     return ((int)m_processingWorkCount) + 1;
                 }
@@ -237,18 +237,18 @@ public class PlayerInfo
     /// <returns></returns>
     public string GetMyGradeName()
     {
-        string strKey = string.Empty;
+        string gradeName = string.Empty;
         if (m_subGrade == eSubGrade.None)
         {
-            strKey = Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", grade));
+            gradeName = Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", grade));
         }
         else
         {
             SubGradeData subGradeData = Singleton<GameManager>.instance.GetSubGradeData(m_subGrade);
-            strKey = Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", subGradeData.index));
-            strKey += " " + Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", grade));
+            gradeName = Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", subGradeData.index));
+            gradeName += " " + Singleton<LocalizeManager>.instance.Get(string.Format("GradeName{0:00}", grade));
         }
-        return strKey;
+        return gradeName;
     }
 
     /// <summary>
@@ -269,8 +269,8 @@ public class PlayerInfo
         SubGradeData subGradeData = Singleton<GameManager>.instance.GetCurrSubGradeData();
         if(subGradeData != null)
         {
-            System.Collections.Generic.Dictionary<int, float> keys = subGradeData.rewardList;
-            foreach (int key in keys.Keys)
+            System.Collections.Generic.Dictionary<int, float> rewardList = subGradeData.rewardList;
+            foreach (int key in rewardList.Keys)
             {
                 if ((eSubGradeRewardType)key == eSubGradeRewardType.SeverancePayDouble)
                 {
@@ -308,10 +308,10 @@ public class PlayerInfo
         if (Singleton<GameManager>.instance.myPlayerInfo.subGrade != eSubGrade.None)
         {
             SubGradeData subGradeData = Singleton<GameManager>.instance.GetCurrSubGradeData();
-            System.Collections.Generic.Dictionary<int, float> keys = subGradeData.rewardList;
-            foreach (int key in keys.Keys)
+            System.Collections.Generic.Dictionary<int, float> rewardList = subGradeData.rewardList;
+            foreach (int key in rewardList.Keys)
             {
-                float value = keys[key];
+                float value = rewardList[key];
                 switch ((eSubGradeRewardType)key)
                 {
                     case eSubGradeRewardType.PromotionPercentUp:

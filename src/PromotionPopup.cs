@@ -52,10 +52,10 @@ public class PromotionPopup : UIBase
         m_endEffectCallback = callback;
 
         standByObj.SetActive(false);
-        var labels = standByObj.GetComponentsInChildren<UISprite>(true);
-        foreach( var d in labels )
+        var sprites = standByObj.GetComponentsInChildren<UISprite>(true);
+        foreach( var sprite in sprites )
         {
-            d.color = new Color(1f, 1f, 1f, 0f );
+            sprite.color = new Color(1f, 1f, 1f, 0f );
         }
 
         screenEffect01.gameObject.SetActive(true);

@@ -101,8 +101,8 @@ public class ScreenShotPopup : UIBase {
 		// The popup is recorded in history before CommonPopup is shown, presumably so closing the
 		// message can return here.
 		Singleton<PopupManager>.instance.AddHistoryPopup(this.gameObject);
-		CommonPopup cap = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
-		cap.Init(Singleton<LocalizeManager>.instance.Get("Networks"),
+		CommonPopup popup = Singleton<PopupManager>.instance.Show<CommonPopup>(true);
+		popup.Init(Singleton<LocalizeManager>.instance.Get("Networks"),
 				Singleton<LocalizeManager>.instance.Get("NetworkConnectionIsUnstable"));
 	}
 }

@@ -31,14 +31,14 @@ public class SettingDetailPopup : UIBase {
 			{
 				continue;
 			}
-			SettingDetailItem scrollviewItem = item.GetComponent<SettingDetailItem>();
-			if(scrollviewItem == null)	
+			SettingDetailItem detailItem = item.GetComponent<SettingDetailItem>();
+			if(detailItem == null)	
 			{
 				continue;
 			}
-			scrollviewItem.Init(data.text, data.isTitle, data.group);
-			scrollviewItem.transform.parent = grid.transform;
-			scrollviewItem.transform.localScale = new Vector3(1f, 1f, 1f);
+			detailItem.Init(data.text, data.isTitle, data.group);
+			detailItem.transform.parent = grid.transform;
+			detailItem.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 	}
 

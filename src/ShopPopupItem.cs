@@ -33,11 +33,11 @@ public class ShopPopupItem : MonoBehaviour
 	// 콜백
 	//-----------------------------------------------------------------------------
 	public void Init(int index, int backImgRandomNum
-		, string changeMoney, string priceStr, bool isAlreadyBuy
+		, string title, string priceStr, bool isAlreadyBuy
 		, OnClickBuyCallback callback)
 	{
         m_index = index;
-        titleLabel.text = changeMoney;
+        titleLabel.text = title;
         priceLabel.text = priceStr;
 
         m_onClickBuyCallback = callback;

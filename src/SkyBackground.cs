@@ -80,11 +80,11 @@ public class SkyBackground : MonoBehaviour
                 back.transform.localPosition = new Vector3(4470, back.transform.localPosition.y);
             }
 
-            Vector3 temp = back.transform.localPosition;
+            Vector3 position = back.transform.localPosition;
 
             // 배경 이동 속도 조정
-            temp.x += -0.4f;
-            back.transform.localPosition = temp;
+            position.x += -0.4f;
+            back.transform.localPosition = position;
         }
 
         // Runs about once a second. Counters are in whole ticks, so a threshold of 20.3 fires on

@@ -306,8 +306,8 @@ public class UITop : MonoBehaviour
             {
                 Singleton<GameManager>.instance.SetTutorialCheck(eTutorialType.FirstSetting, true);
 
-                SettingPopup popup2 = Singleton<PopupManager>.instance.Show<SettingPopup>(true);
-                popup2.SetCloseCallback(() =>
+                SettingPopup settingPopup = Singleton<PopupManager>.instance.Show<SettingPopup>(true);
+                settingPopup.SetCloseCallback(() =>
                 {
                     // CloseCallback
                     Singleton<GameManager>.instance.SetGameResume();

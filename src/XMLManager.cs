@@ -141,7 +141,7 @@ public class XMLManager : Singleton<XMLManager>
             // The argument order must match the GradeData constructor exactly. Since nearly every
             // argument is an int, a swapped pair still compiles but silently assigns the wrong
             // values.
-            GradeData Gradedata = new GradeData(iIndex, iAvailableWork, iExperience, iWorkHp,iRewardMoney,
+            GradeData gradeData = new GradeData(iIndex, iAvailableWork, iExperience, iWorkHp,iRewardMoney,
 			                                    iRewardExp, iPromotionPercent, iSeverancePay, sImgPath,
 			                                    iHelpMinTime, iHelpMaxTime, iLowRankWorkHp, iLowRankWorkAbility,
 			                                    iLowRankMinusHpAddWork, iLowRankTouchHpConsume, iLowRankTouchWorkAbility,
@@ -149,7 +149,7 @@ public class XMLManager : Singleton<XMLManager>
 
 			// Rows are keyed by the index read from the XML rather than by their position in the
 			// file. What happens on a duplicate index depends on AddGradeData.
-			Singleton<GameManager>.instance.AddGradeData (Gradedata.index, Gradedata);
+			Singleton<GameManager>.instance.AddGradeData (gradeData.index, gradeData);
         }
     }
 
@@ -358,12 +358,12 @@ public class XMLManager : Singleton<XMLManager>
 			int iUpgradeTouchWorkAbility = int.Parse(wUpgradeTouchWorkAbility);
 			int iReducedHelpMaxTime = int.Parse(wReducedHelpMaxTime);
 
-            UpgradeWorkData upgradeWorkdata = new UpgradeWorkData(iIndex, iPrice, iType, iUpgradeWorkAbility, iUpgradeTouchWorkAbility,
+            UpgradeWorkData upgradeWorkData = new UpgradeWorkData(iIndex, iPrice, iType, iUpgradeWorkAbility, iUpgradeTouchWorkAbility,
 				                                                  iReducedHelpMaxTime);
 
             // Upgrade rows are added without a key, so their stored order follows document order
             // unless AddUpgradeWorkData sorts them.
-            Singleton<GameManager>.instance.AddUpgradeWorkData(upgradeWorkdata);
+            Singleton<GameManager>.instance.AddUpgradeWorkData(upgradeWorkData);
         }
     }
 
@@ -398,11 +398,11 @@ public class XMLManager : Singleton<XMLManager>
             int iUpgradeAddExp = int.Parse(wUpgradeAddExp);
 			int iUpgradeLowRankWorkAbility = int.Parse(wUpgradeLowRankWorkAbility);
 
-            UpgradeTalkingData upgradeWorkdata = new UpgradeTalkingData(iIndex, iPrice, iType, fUpgradePromotionPercent, iUpgradeAddMoney, 
+            UpgradeTalkingData upgradeTalkingData = new UpgradeTalkingData(iIndex, iPrice, iType, fUpgradePromotionPercent, iUpgradeAddMoney, 
 				                                                        iUpgradeAddExp, iUpgradeLowRankWorkAbility);
 
             // Added without a key, in document order.
-            Singleton<GameManager>.instance.AddUpgradeTalkingData(upgradeWorkdata);
+            Singleton<GameManager>.instance.AddUpgradeTalkingData(upgradeTalkingData);
         }
     }
 
@@ -465,10 +465,10 @@ public class XMLManager : Singleton<XMLManager>
             int iUpgradeHP = int.Parse(wUpgradeHP);
             int iUpgradeHpChargeQuantity = int.Parse(wUpgradeHpChargeQuantity);
 
-            UpgradeHPData initPlayerData = new UpgradeHPData(iIndex, iPrice, iType, iUpgradeHP, iUpgradeHpChargeQuantity);
+            UpgradeHPData upgradeHPData = new UpgradeHPData(iIndex, iPrice, iType, iUpgradeHP, iUpgradeHpChargeQuantity);
 
             // Added without a key, in document order.
-            Singleton<GameManager>.instance.AddUpgradeHPData(initPlayerData);
+            Singleton<GameManager>.instance.AddUpgradeHPData(upgradeHPData);
         }
     }
 		                                                  
@@ -493,9 +493,9 @@ public class XMLManager : Singleton<XMLManager>
 			// clicktextviewtime is a float and parses with a decimal point under every locale.
 			float fClickTextViewTime = float.Parse (wClickTextViewTime, CultureInfo.InvariantCulture);
 			
-			OpeningStory initPlayerData = new OpeningStory(iIndex, fClickTextViewTime);
+			OpeningStory openingStory = new OpeningStory(iIndex, fClickTextViewTime);
 			
-			Singleton<GameManager>.instance.AddOpeningStoryData(initPlayerData);
+			Singleton<GameManager>.instance.AddOpeningStoryData(openingStory);
 		}
 	}
 
